@@ -75,7 +75,7 @@ public class CONST
     public static string APP_PLATFORM = "android";  //android,ios,win phone,other
     public static eDeviceClass DEVICE_CLASS = eDeviceClass.AndroidFastDevice;
     public static float LB_TIME_OUT = 60;
-    public static GameKitSessionMode SESSION_MODE = GameKitSessionMode.Server;
+    public static eSessionMode SESSION_MODE = eSessionMode.leader;
     public static float LOCAL_MM_TIME_OUT = 20;
     public static float ONLINE_MM_TIME_OUT = 25;
     public static float IAP_TIME_OUT = 45;

@@ -7,9 +7,7 @@ using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Variables;
-using Sfs2X.Logging;
 using Sfs2X.Requests;
-using Sfs2X.Util;
 using Sfs2X.Entities;
 
 /// <summary>
@@ -264,11 +262,23 @@ public class GameController : MonoBehaviour
     void OnEnable()
     {
         Prime31.EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
+        EventDispatcherManager.GetInstance().addEventListener(DMEvent.GAME_STARTED, OnGameStart);
+        EventDispatcherManager.GetInstance().addEventListener(DMEvent.GAME_ENDED, OnGameEnd);
+        EventDispatcherManager.GetInstance().addEventListener(GameEvent.GAME_TIME_UP, OnGameEnd);
+        EventDispatcherManager.GetInstance().addEventListener(GameEvent.PRACTICE_END, OnGameEnd);
+        EventDispatcherManager.GetInstance().addEventListener(GameEvent.PAUSE_GAME, OnGamePause);
+        EventDispatcherManager.GetInstance().addEventListener(GameEvent.RESUME_GAME, OnGameResume);
     }
 
     void OnDisable()
     {
         Prime31.EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClicked;
+        EventDispatcherManager.GetInstance().removeEventListener(DMEvent.GAME_STARTED, OnGameStart);
+        EventDispatcherManager.GetInstance().removeEventListener(DMEvent.GAME_ENDED, OnGameEnd);
+        EventDispatcherManager.GetInstance().removeEventListener(GameEvent.GAME_TIME_UP, OnGameEnd);
+        EventDispatcherManager.GetInstance().removeEventListener(GameEvent.PRACTICE_END, OnGameEnd);
+        EventDispatcherManager.GetInstance().removeEventListener(GameEvent.PAUSE_GAME, OnGamePause);
+        EventDispatcherManager.GetInstance().removeEventListener(GameEvent.RESUME_GAME, OnGameResume);
         // Only the online multiplayer path registered listeners, so that is the only path that
         // removes them. RemoveAllEventListeners also clears listeners that other scripts added to
         // the shared connection.

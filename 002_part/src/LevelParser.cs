@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using SimpleJSON;
-using SmartLocalization;
 
 public class LevelParser : MonoBehaviour
 {

@@ -63,7 +63,7 @@ public class PluginsController : MonoBehaviour
                 mediationController.AddMediator(eMediator.AMAZON, PluginDatabase.Instance.AmazonDataHashtable);
                 mediationController.StartMediation(PluginDatabase.Instance.MediationURL);
             }
-            if (CONST.APP_TYPE == CONST.AppType.FULL)
+            if (CONST.APP_TYPE == eAppType.full)
             {
                 RRMediationController.IsFullVersion = true;
             }

@@ -18,6 +18,7 @@ public class RRIntroController : UIBase
 	
 	public override void Start(){
 		CONST.InitGlobal();		
+		PluginsController.INSTANCE.Initialize();
 		GameUtil.GetUUID();
 		StartCoroutine(PlayVideos());
 	}

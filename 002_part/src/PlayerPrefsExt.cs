@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's access to saved data. Every read and write of player data goes through here.
+/// </summary>
+public class PlayerPrefsExt
+{
+	public static int GetInt(string key, int defaultValue)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue);
+	}
+
+	public static void SetInt(string key, int value)
+	{
+		PlayerPrefs.SetInt(key, value);
+	}
+
+	public static float GetFloat(string key, float defaultValue)
+	{
+		return PlayerPrefs.GetFloat(key, defaultValue);
+	}
+
+	public static void SetFloat(string key, float value)
+	{
+		PlayerPrefs.SetFloat(key, value);
+	}
+
+	public static string GetString(string key, string defaultValue)
+	{
+		return PlayerPrefs.GetString(key, defaultValue);
+	}
+
+	public static void SetString(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+	}
+}

@@ -1,0 +1,62 @@
+// Stand-in for the maker's RRMediation ad layer (banner and interstitial mediation), a plain stand-in so the game's
+// ad calls run on this machine. No ad is fetched or shown; the banner is a flag.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace RRMediation
+{
+	public enum eMediator
+	{
+		ADMOB,
+		FYBER,
+		MOPUB,
+		AMAZON
+	}
+
+	public class RRMediationController
+	{
+		/// <summary>Set when the player owns the full version: no ads then.</summary>
+		public static bool IsFullVersion { get; set; }
+
+		/// <summary>The mediators added, in order, with their settings.</summary>
+		public List<KeyValuePair<eMediator, Hashtable>> Mediators = new List<KeyValuePair<eMediator, Hashtable>>();
+
+		public bool MediationStarted;
+
+		public string MediationURL;
+
+		/// <summary>Whether a banner is shown now.</summary>
+		public bool BannerVisible;
+
+		public void AddMediator(eMediator mediator, Hashtable data)
+		{
+			Mediators.Add(new KeyValuePair<eMediator, Hashtable>(mediator, data));
+		}
+
+		public void StartMediation(string url)
+		{
+			MediationStarted = true;
+			MediationURL = url;
+		}
+
+		/// <summary>True once mediation was started with at least one mediator, unless the app is the full version.</summary>
+		public bool IsImplemented()
+		{
+			return MediationStarted && Mediators.Count > 0 && !IsFullVersion;
+		}
+
+		/// <summary>Shows the banner when ads are implemented. The two placement flags are not rebuilt.</summary>
+		public void ShowBannerAd(bool flagA, bool flagB)
+		{
+			if (IsImplemented())
+			{
+				BannerVisible = true;
+			}
+		}
+
+		public void CloseBannerAd()
+		{
+			BannerVisible = false;
+		}
+	}
+}
