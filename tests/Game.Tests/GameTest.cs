@@ -19,10 +19,21 @@ public abstract class GameTest
 	{
 		if (s_initialStatics == null)
 			s_initialStatics = ReadStatics();
+		Relaunch(null);
+	}
+
+	/// <summary>
+	/// A new process: the statics and the engine as new. With a saved-data folder, the saved data
+	/// of an earlier launch is kept.
+	/// </summary>
+	protected static void Relaunch(string persistentDataPath)
+	{
 		foreach (KeyValuePair<FieldInfo, object> field in s_initialStatics)
 			field.Key.SetValue(null, field.Value);
 		EngineHost.Reset();
 		EngineHost.Echo = false;
+		if (persistentDataPath != null)
+			Application.persistentDataPath = persistentDataPath;
 		Scenes.Register();
 	}
 
