@@ -32,6 +32,7 @@ public abstract class GameTest
 			field.Key.SetValue(null, field.Value);
 		EngineHost.Reset();
 		EngineHost.Echo = false;
+		MOGAController.Reset();
 		if (persistentDataPath != null)
 			Application.persistentDataPath = persistentDataPath;
 		Scenes.Register();
