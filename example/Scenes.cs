@@ -91,6 +91,8 @@ public static class Scenes
 		Marked(env, "ditch_01", "ditch_trigger", 230, 0);
 		GameObject dynamicGroup = Child(env, "dynamic_group");
 		Marked(dynamicGroup, "cone_01", "rigidbody_light", 5, 100);
+		Child(env, "railing_01", 0, 0, 210);
+		Child(env, "extra_trees", 100, 0, 250);
 		Child(env, "start_01", -3, 0, 20);
 		Child(env, "start_02", 3, 0, 20);
 		Textured(env, "barriers", "track01_barriers", "_MainTex", "_LightMap");
