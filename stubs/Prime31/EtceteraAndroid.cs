@@ -1,5 +1,6 @@
 // Stand-in for Prime31's Etcetera plug-in for Android (native alert dialogs and the review prompt), so the game's
-// dialog calls run on this machine. An alert stays up until the host or a test presses its button.
+// dialog calls run on this machine. An alert stays up until the host or a test presses its button. The review
+// prompt is logged.
 using System;
 
 namespace Prime31
@@ -23,6 +24,7 @@ namespace Prime31
 			ReviewPromptCount++;
 			LastReviewTitle = title;
 			LastReviewMessage = message;
+			UnityEngine.Debug.Log("Prime31: review prompt \"" + title + "\"");
 		}
 
 		/// <summary>Shows a one-button alert (replacing one already showing) until ClickAlertButton.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the maker's RRMediation ad layer (banner and interstitial mediation), a plain stand-in so the game's
-// ad calls run on this machine. No ad is fetched or shown; the banner is a flag.
+// ad calls run on this machine. No ad is fetched or shown; the banner is a flag. Starting mediation logs it.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -15,8 +15,15 @@ namespace RRMediation
 
 	public class RRMediationController
 	{
+		// A named field (not an auto-property) so a host that restores the statics between runs resets it.
+		private static bool s_isFullVersion;
+
 		/// <summary>Set when the player owns the full version: no ads then.</summary>
-		public static bool IsFullVersion { get; set; }
+		public static bool IsFullVersion
+		{
+			get { return s_isFullVersion; }
+			set { s_isFullVersion = value; }
+		}
 
 		/// <summary>The mediators added, in order, with their settings.</summary>
 		public List<KeyValuePair<eMediator, Hashtable>> Mediators = new List<KeyValuePair<eMediator, Hashtable>>();
@@ -37,6 +44,7 @@ namespace RRMediation
 		{
 			MediationStarted = true;
 			MediationURL = url;
+			UnityEngine.Debug.Log("RRMediation: mediation started with " + Mediators.Count + " mediators");
 		}
 
 		/// <summary>True once mediation was started with at least one mediator, unless the app is the full version.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the maker's RRPlugin layer (billing, sign-in, social), a plain stand-in so the game's plug-in calls
-// run on this machine. The billing stand-in answers unpaid; nothing here reaches a store or a network.
+// run on this machine. The billing stand-in answers unpaid; nothing here reaches a store or a network. Starting
+// a part logs it.
 using System;
 using RRMediation;
 
@@ -86,6 +87,7 @@ namespace RRPlugin
 		public void Initialize()
 		{
 			m_initialized = true;
+			UnityEngine.Debug.Log("RRIAP: billing initialised (no product list, nothing paid)");
 		}
 
 		public bool HasInitialized()
@@ -152,6 +154,7 @@ namespace RRPlugin
 		public void Login()
 		{
 			LoginCount++;
+			UnityEngine.Debug.Log("RRGameNetwork: login requested");
 		}
 
 		internal static void ClearEvents()
@@ -168,6 +171,7 @@ namespace RRPlugin
 		public void Init(string consumerKey, string consumerSecret)
 		{
 			Initialized = true;
+			UnityEngine.Debug.Log("RRTwitter: initialised");
 		}
 	}
 
@@ -179,6 +183,7 @@ namespace RRPlugin
 		public void Initialize()
 		{
 			Initialized = true;
+			UnityEngine.Debug.Log("RRFacebook: initialised");
 		}
 	}
 }
