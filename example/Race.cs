@@ -44,18 +44,49 @@ public static class Race
 		return false;
 	}
 
+	// The car is steered only when its heading is off the checkpoint by more than this (degrees).
+	private const float STEER_DEADBAND = 5f;
+
 	/// <summary>
-	/// Steps the race until the results (or the upgrade offer) are reached.
+	/// Steps the race until the results (or the upgrade offer) are reached, holding the throttle
+	/// and steering with the arrow keys toward the player car's next checkpoint.
 	/// </summary>
 	public static bool Drive()
 	{
-		return Program.RunUntil(() => Application.loadedLevelName == "race_results" || Application.loadedLevelName == "upgrade", 30000);
+		Input.SetKey(KeyCode.UpArrow, true);
+		bool done = Program.RunUntil(() =>
+		{
+			Steer();
+			return Application.loadedLevelName == "race_results" || Application.loadedLevelName == "upgrade";
+		}, 30000);
+		Input.SetKey(KeyCode.UpArrow, false);
+		Input.SetKey(KeyCode.LeftArrow, false);
+		Input.SetKey(KeyCode.RightArrow, false);
+		return done;
+	}
+
+	private static void Steer()
+	{
+		GameController controller = GameController.GetInstance();
+		carController car = controller ? controller.GetPlayer() : null;
+		float turn = 0f;
+		if (car && car.NextCheckPoint)
+		{
+			Vector3 toNext = car.NextCheckPoint.transform.position - car.transform.position;
+			turn = Mathf.DeltaAngle(car.transform.eulerAngles.y, Mathf.Atan2(toNext.x, toNext.z) * Mathf.Rad2Deg);
+		}
+		Input.SetKey(KeyCode.LeftArrow, turn < -STEER_DEADBAND);
+		Input.SetKey(KeyCode.RightArrow, turn > STEER_DEADBAND);
 	}
 
 	public static void Report()
 	{
 		Console.WriteLine("Race over in " + Application.loadedLevelName + ": score " + SESSION.RECORD.TOTAL_SCORE
-			+ ", opponent score " + SESSION.STAT.OPPONENT_SCORE + ", time left " + SESSION.STAT.TIME_LEFT
-			+ ", race time " + SESSION.STAT.RACE_TIME + ", player won " + SESSION.STAT.PLAYER_WON);
+			+ " (cup " + SESSION.RECORD.CUP + "), best combo " + SESSION.STAT.BEST_COMBO
+			+ ", longest drift " + SESSION.STAT.LONGEST_DRIFT.ToString("0.0") + ", total drift " + SESSION.STAT.TOTAL_DRIFT_LEN.ToString("0.0")
+			+ ", top speed " + SESSION.STAT.TOP_SPEED.ToString("0.0") + ", off track " + SESSION.STAT.OFF_TRACK
+			+ ", damage " + SESSION.STAT.VEHCLE_DMG + "%, opponent score " + SESSION.STAT.OPPONENT_SCORE
+			+ ", time left " + SESSION.STAT.TIME_LEFT + ", race time " + SESSION.STAT.RACE_TIME
+			+ ", play time " + SESSION.STAT.PLAY_TIME + ", player won " + SESSION.STAT.PLAYER_WON);
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The race clock: counts CONST.RACE_TIME down while it runs.
+/// The race clock: counts CONST.RACE_TIME down while it runs (the HUD's Update drives it), and
+/// dispatches GAME_TIME_UP when it reaches zero.
 /// </summary>
 public class RaceTimer
 {
@@ -41,5 +42,19 @@ public class RaceTimer
 	public void doUpdate(float timeLeft)
 	{
 		m_timeLeft = timeLeft;
+	}
+
+	public void updateTime(float deltaTime)
+	{
+		if (!m_running)
+			return;
+
+		m_timeLeft -= deltaTime;
+		if (m_timeLeft <= 0f)
+		{
+			m_timeLeft = 0f;
+			m_running = false;
+			EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent(GameEvent.GAME_TIME_UP));
+		}
 	}
 }

@@ -30,6 +30,14 @@ public class Recorder : MonoBehaviour
 		m_recording = false;
 	}
 
+	/// <summary>
+	/// Goes on recording after a pause, keeping the snapshots so far.
+	/// </summary>
+	public void resumeRecording()
+	{
+		m_recording = true;
+	}
+
 	public int Count
 	{
 		get { return m_shots.Count; }
