@@ -242,8 +242,8 @@ namespace Sfs2X
 					dataKey = "snapshot";
 					break;
 				case "getTime":
+					// The server's own answer: it carries no sender id.
 					SFSObject time = new SFSObject();
-					time.PutInt("id", user.Id);
 					time.PutLong("t", ServerTime);
 					EnqueueResponse(client, "time", time);
 					return;

@@ -177,7 +177,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Builds GameObject assets from prefab text: one line per object, its path below the root
-	/// ("." for the root), then component names, "tag=NAME" and "inactive". Blank lines and lines
+	/// ("." for the root), then component names, "tag=NAME", "pos=X,Y,Z" (local position) and
+	/// "inactive". Blank lines and lines
 	/// starting with '#' are skipped.
 	/// </summary>
 	internal static class PrefabText
@@ -203,6 +204,12 @@ namespace UnityEngine
 						if (w.StartsWith("tag="))
 						{
 							target.tag = w.Substring(4);
+						}
+						else if (w.StartsWith("pos="))
+						{
+							string[] xyz = w.Substring(4).Split(',');
+							target.transform.localPosition = new Vector3(float.Parse(xyz[0], System.Globalization.CultureInfo.InvariantCulture),
+								float.Parse(xyz[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xyz[2], System.Globalization.CultureInfo.InvariantCulture));
 						}
 						else if (w == "inactive")
 						{

@@ -33,6 +33,7 @@ public abstract class GameTest
 		EngineHost.Reset();
 		EngineHost.Echo = false;
 		MOGAController.Reset();
+		Sfs2X.SmartFoxRelay.Reset();
 		if (persistentDataPath != null)
 			Application.persistentDataPath = persistentDataPath;
 		Scenes.Register();

@@ -328,7 +328,6 @@ public class RaceTests : GameTest
 	public void TheChaseCameraStepsItsFovAndTiltsOnlyWithoutAPad()
 	{
 		StartRace("career");
-		Player.transform.FindChild("cameraNode").localPosition = new Vector3(0f, 7.6f, -9.1f);
 		Camera camera = GameObject.Find("Main Camera").camera;
 		Input.SetKey(KeyCode.UpArrow, true);
 		Input.SetKey(KeyCode.RightArrow, true);
