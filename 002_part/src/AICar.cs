@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The tournament opponent: a car that drives a recorded run.
+/// The tournament opponent: a car that drives a recorded run. Its Recorder records what it
+/// drives during the race, for the replay at the end.
 /// </summary>
 public class AICar : carBase
 {
@@ -14,28 +15,48 @@ public class AICar : carBase
 		m_replayer = new Replayer(this);
 	}
 
+	void Update()
+	{
+		m_replayer.Update();
+	}
+
 	public long GetFinalReplayerTotalScore()
 	{
 		return m_replayer.GetTotalScore();
 	}
 
+	/// <summary>
+	/// The recorded score at the frame the car is on.
+	/// </summary>
+	public override long CurrentScore()
+	{
+		return m_replayer.GetScore();
+	}
+
 	void OnGameStart(DMEvent evt)
 	{
+		m_replayer.play();
+		recRef.startRecording();
 	}
 
 	void OnGamePause(DMEvent evt)
 	{
+		m_replayer.pause();
 	}
 
 	void OnGameResume(DMEvent evt)
 	{
+		m_replayer.play();
 	}
 
 	void OnGameEnd(DMEvent evt)
 	{
+		// Cleanup has stopped the run; the replay is played by recRef.
 	}
 
 	void Cleanup()
 	{
+		m_replayer.pause();
+		recRef.stopRecording();
 	}
 }
