@@ -9,11 +9,6 @@ using Xunit;
 /// </summary>
 public class InputSoundTests : GameTest
 {
-	public InputSoundTests()
-	{
-		MOGAController.Reset();
-	}
-
 	// The first scene, up to RRInput's first poll of the pad.
 	private static UISoundController StartFirstScene()
 	{
@@ -244,39 +239,51 @@ public class InputSoundTests : GameTest
 		Assert.Equal(tip, Gizmos.Rays[2].from + Gizmos.Rays[2].dir);
 	}
 
-	// EventDispatcherManager is internal to the game, as in the engine's one script assembly.
-	private static object Dispatcher(string method, params object[] args)
-	{
-		Type type = typeof(GameController).Assembly.GetType("EventDispatcherManager");
-		return type.GetMethod(method).Invoke(type.GetMethod("GetInstance").Invoke(null, null), args);
-	}
-
 	[Fact]
 	public void DispatcherCallsListenersInOrderAndReportsKnownKeys()
 	{
 		string calls = "";
 		CallBack a = evt => calls += "a";
 		CallBack b = evt => calls += "b";
-		Dispatcher("addEventListener", "ping", a);
-		Dispatcher("addEventListener", "ping", b);
-		Dispatcher("addEventListener", "ping", a);
+		EventDispatcherManager.GetInstance().addEventListener("ping", a);
+		EventDispatcherManager.GetInstance().addEventListener("ping", b);
+		EventDispatcherManager.GetInstance().addEventListener("ping", a);
 
-		Assert.True((bool)Dispatcher("dispatchEvent", new DMEvent("ping")));
+		Assert.True(EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping")));
 		Assert.Equal("aba", calls);
-		Assert.False((bool)Dispatcher("dispatchEvent", new DMEvent("pong")));
-		Assert.False((bool)Dispatcher("removeEventListener", "pong", a));
+		Assert.False(EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("pong")));
+		Assert.False(EventDispatcherManager.GetInstance().removeEventListener("pong", a));
 
 		// the first of the two is removed; a callback never added still reports true
-		Assert.True((bool)Dispatcher("removeEventListener", "ping", a));
-		Assert.True((bool)Dispatcher("removeEventListener", "ping", (CallBack)(evt => calls += "c")));
+		Assert.True(EventDispatcherManager.GetInstance().removeEventListener("ping", a));
+		Assert.True(EventDispatcherManager.GetInstance().removeEventListener("ping", (CallBack)(evt => calls += "c")));
 		calls = "";
-		Dispatcher("dispatchEvent", new DMEvent("ping"));
+		EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping"));
 		Assert.Equal("ba", calls);
 
 		// an emptied key still reports a dispatch
-		Dispatcher("removeEventListener", "ping", a);
-		Dispatcher("removeEventListener", "ping", b);
-		Assert.True((bool)Dispatcher("dispatchEvent", new DMEvent("ping")));
+		EventDispatcherManager.GetInstance().removeEventListener("ping", a);
+		EventDispatcherManager.GetInstance().removeEventListener("ping", b);
+		Assert.True(EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping")));
 		Assert.Equal("ba", calls);
+	}
+
+	[Fact]
+	public void HeadTrackingStartsAtItsTargetAndFindsThePlayerCar()
+	{
+		StartToMainMenu();
+		Race.Setup("career");
+		Application.LoadLevel(Scenes.TRACK_SCENE);
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<TouchToSkip>() != null, 100));
+		Input.SetMouseButton(0, true);
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<carController>() != null, 200));
+
+		HeadTracking head = new GameObject("Head").AddComponent<HeadTracking>();
+		head.TargetHeadPosition = new Vector3(1f, 2f, 3f);
+		Step();
+
+		Assert.Equal(head.TargetHeadPosition, head.currentHeadPosition);
+		Assert.Same(UnityEngine.Object.FindObjectOfType<carController>(),
+			typeof(HeadTracking).GetField("playerRef", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(head));
 	}
 }
