@@ -7,7 +7,7 @@ public enum CarCostume { costume_none, costume_stripes, costume_flames }
 /// </summary>
 public class CAR_CUSTOMIZATION
 {
-	private static string KEY_CAR_COSTUME = "CarCostume";
+	public static string KEY_CAR_COSTUME = "CarCostume";
 
 	public static void SetFreshProfile()
 	{

@@ -28,7 +28,7 @@ public class ConnectionManager : MonoBehaviour
 		if (USE_LOOP_BACK)
 		{
 			RemoteCarIndex = PlayerPrefsExt.GetInt(CONST.KEY_CAR_INDEX, 0);
-			RemoteCarCostume = (CarCostume)PlayerPrefsExt.GetInt("CarCostume", (int)CarCostume.costume_none);
+			RemoteCarCostume = (CarCostume)PlayerPrefsExt.GetInt(CAR_CUSTOMIZATION.KEY_CAR_COSTUME, (int)CarCostume.costume_none);
 			RemoteCarColorIndex = PlayerPrefsExt.GetInt(CONST.KEY_CAR_COLOR, 0);
 		}
 		Log("Joined " + room.Name + " as " + CONST.SESSION_MODE);

@@ -49,19 +49,6 @@ namespace Prime31
 			AlertShowing = false;
 			EtceteraAndroidManager.RaiseAlertButtonClicked(AlertButton);
 		}
-
-		/// <summary>Host side: no alert, no review request, and no listener of alertButtonClickedEvent.</summary>
-		public static void Reset()
-		{
-			ReviewPromptCount = 0;
-			LastReviewTitle = null;
-			LastReviewMessage = null;
-			AlertTitle = null;
-			AlertMessage = null;
-			AlertButton = null;
-			AlertShowing = false;
-			EtceteraAndroidManager.ClearEvents();
-		}
 	}
 
 	/// <summary>The plug-in's events.</summary>
@@ -76,11 +63,6 @@ namespace Prime31
 			{
 				handler(buttonText);
 			}
-		}
-
-		internal static void ClearEvents()
-		{
-			alertButtonClickedEvent = null;
 		}
 	}
 }

@@ -30,17 +30,6 @@ namespace RRPlugin
 			return s_instance;
 		}
 
-		/// <summary>
-		/// Host side: a fresh instance, the static events cleared and RRMediationController.IsFullVersion false again.
-		/// </summary>
-		public static void Reset()
-		{
-			s_instance = new RRPlugins();
-			RRIAP.ClearEvents();
-			RRGameNetwork.ClearEvents();
-			RRMediationController.IsFullVersion = false;
-		}
-
 		public RRIAP IAP
 		{
 			get { return m_iap; }
@@ -134,13 +123,6 @@ namespace RRPlugin
 				handler();
 			}
 		}
-
-		internal static void ClearEvents()
-		{
-			OnProductPurchasedEvent = null;
-			OnProductRestoredEvent = null;
-			OnProductRestoreFailedEvent = null;
-		}
 	}
 
 	/// <summary>Sign-in to the platform's game network. Not rebuilt: Login is recorded and nothing is raised.</summary>
@@ -155,11 +137,6 @@ namespace RRPlugin
 		{
 			LoginCount++;
 			UnityEngine.Debug.Log("RRGameNetwork: login requested");
-		}
-
-		internal static void ClearEvents()
-		{
-			OnLoggedInEvent = null;
 		}
 	}
 

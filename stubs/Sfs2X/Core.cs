@@ -19,10 +19,6 @@ namespace Sfs2X.Core
 			m_params = args != null ? args : new Hashtable();
 		}
 
-		public BaseEvent(string type) : this(type, null)
-		{
-		}
-
 		public string Type
 		{
 			get { return m_type; }
@@ -52,10 +48,6 @@ namespace Sfs2X.Core
 		public const string EXTENSION_RESPONSE = "extensionResponse";
 
 		public SFSEvent(string type, IDictionary args) : base(type, args)
-		{
-		}
-
-		public SFSEvent(string type) : base(type, null)
 		{
 		}
 	}

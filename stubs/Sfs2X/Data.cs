@@ -9,27 +9,17 @@ namespace Sfs2X.Entities.Data
 	/// <summary>A typed key/value object carried by extension requests and responses.</summary>
 	public interface ISFSObject
 	{
-		int GetInt(string key);
-
 		long GetLong(string key);
 
 		string GetUtfString(string key);
 
 		ISFSObject GetSFSObject(string key);
 
-		void PutInt(string key, int val);
-
-		void PutLong(string key, long val);
-
 		void PutUtfString(string key, string val);
-
-		void PutSFSObject(string key, ISFSObject val);
 
 		bool ContainsKey(string key);
 
 		void RemoveElement(string key);
-
-		string[] GetKeys();
 	}
 
 	/// <summary>
@@ -42,11 +32,6 @@ namespace Sfs2X.Entities.Data
 
 		public SFSObject()
 		{
-		}
-
-		public static SFSObject NewInstance()
-		{
-			return new SFSObject();
 		}
 
 		public int GetInt(string key)
@@ -102,11 +87,6 @@ namespace Sfs2X.Entities.Data
 			{
 				m_keys.Remove(key);
 			}
-		}
-
-		public string[] GetKeys()
-		{
-			return m_keys.ToArray();
 		}
 
 		public override string ToString()

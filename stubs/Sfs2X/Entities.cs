@@ -18,11 +18,6 @@ namespace Sfs2X.Entities
 			m_name = name;
 		}
 
-		public int Id
-		{
-			get { return m_id; }
-		}
-
 		public string Name
 		{
 			get { return m_name; }
@@ -63,11 +58,6 @@ namespace Sfs2X.Entities
 			get { return m_id; }
 		}
 
-		public string Name
-		{
-			get { return m_name; }
-		}
-
 		/// <summary>The variable of that name, or null.</summary>
 		public UserVariable GetVariable(string name)
 		{
@@ -77,11 +67,6 @@ namespace Sfs2X.Entities
 				return variable;
 			}
 			return null;
-		}
-
-		public bool ContainsVariable(string name)
-		{
-			return name != null && m_variables.ContainsKey(name);
 		}
 
 		/// <summary>Sets (or, with a null value, removes) one variable.</summary>

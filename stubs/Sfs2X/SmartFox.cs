@@ -53,16 +53,6 @@ namespace Sfs2X
 			get { return m_lastJoinedRoom; }
 		}
 
-		public string CurrentIp
-		{
-			get { return m_host; }
-		}
-
-		public int CurrentPort
-		{
-			get { return m_port; }
-		}
-
 		/// <summary>
 		/// Queues CONNECTION: success for a loopback host (the relay runs in this process), a failure with
 		/// errorMessage for any other.
@@ -89,20 +79,6 @@ namespace Sfs2X
 				args["errorMessage"] = "Connection failed: " + host + ":" + port + " is not reachable (the server relay runs on this machine only: use 127.0.0.1, localhost or ::1)";
 				Enqueue(SFSEvent.CONNECTION, args, null);
 			}
-		}
-
-		/// <summary>Leaves the relay; queues CONNECTION_LOST with reason "manual".</summary>
-		public void Disconnect()
-		{
-			if (!Linked)
-			{
-				return;
-			}
-			SmartFoxRelay.Detach(this);
-			m_connected = false;
-			Hashtable args = new Hashtable();
-			args["reason"] = "manual";
-			Enqueue(SFSEvent.CONNECTION_LOST, args, null);
 		}
 
 		/// <summary>The server drops this client: queues CONNECTION_LOST with reason "unknown".</summary>
@@ -133,15 +109,6 @@ namespace Sfs2X
 			if (!list.Contains(listener))
 			{
 				list.Add(listener);
-			}
-		}
-
-		public void RemoveEventListener(string eventType, EventListenerDelegate listener)
-		{
-			List<EventListenerDelegate> list;
-			if (eventType != null && m_listeners.TryGetValue(eventType, out list))
-			{
-				list.Remove(listener);
 			}
 		}
 

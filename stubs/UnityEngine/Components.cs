@@ -104,17 +104,11 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public float pitch = 1f;
 		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake = true;
 		public float minDistance = 1f;
-		public float maxDistance = 500f;
 		public float time;
-		// For the host: the last clip and volume given to PlayOneShot.
-		public AudioClip lastOneShot;
-		public float lastOneShotVolume;
 
 		bool m_playing;
 		bool m_paused;
@@ -129,11 +123,6 @@ namespace UnityEngine
 			}
 			m_playing = true;
 			m_paused = false;
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
 		}
 
 		public void Stop()
@@ -151,17 +140,6 @@ namespace UnityEngine
 			}
 			m_playing = false;
 		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			lastOneShot = clip;
-			lastOneShotVolume = volumeScale;
-		}
 	}
 
 	/// <summary>
@@ -169,27 +147,18 @@ namespace UnityEngine
 	/// </summary>
 	public class AudioClip : Object
 	{
-		public float length { get { return 0f; } }
 	}
 	#endregion
 
 	#region Textures, materials and rendering
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D()
 		{
-		}
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -246,18 +215,6 @@ namespace UnityEngine
 			this.shader = shader;
 		}
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
-		public Texture mainTexture
-		{
-			get { return GetTexture("_MainTex"); }
-			set { SetTexture("_MainTex", value); }
-		}
-
 		public bool HasProperty(string propertyName)
 		{
 			return m_properties.ContainsKey(propertyName);
@@ -265,24 +222,11 @@ namespace UnityEngine
 
 		public void SetTexture(string propertyName, Texture texture) { m_properties[propertyName] = texture; }
 		public void SetColor(string propertyName, Color color) { m_properties[propertyName] = color; }
-		public void SetFloat(string propertyName, float value) { m_properties[propertyName] = value; }
 
 		public Texture GetTexture(string propertyName)
 		{
 			object v;
 			return m_properties.TryGetValue(propertyName, out v) ? v as Texture : null;
-		}
-
-		public Color GetColor(string propertyName)
-		{
-			object v;
-			return m_properties.TryGetValue(propertyName, out v) && v is Color ? (Color)v : Color.white;
-		}
-
-		public float GetFloat(string propertyName)
-		{
-			object v;
-			return m_properties.TryGetValue(propertyName, out v) && v is float ? (float)v : 0f;
 		}
 	}
 
@@ -293,7 +237,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material[] m_materials = new Material[0];
-		bool[] m_owned = new bool[0];
 
 		public Material sharedMaterial
 		{
@@ -303,70 +246,9 @@ namespace UnityEngine
 				if (m_materials.Length == 0)
 				{
 					m_materials = new Material[1];
-					m_owned = new bool[1];
 				}
 				m_materials[0] = value;
-				m_owned[0] = false;
 			}
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_materials.Clone(); }
-			set
-			{
-				m_materials = value == null ? new Material[0] : (Material[])value.Clone();
-				m_owned = new bool[m_materials.Length];
-			}
-		}
-
-		public Material material
-		{
-			get
-			{
-				if (m_materials.Length == 0 || (object)m_materials[0] == null)
-				{
-					return null;
-				}
-				Own(0);
-				return m_materials[0];
-			}
-			set
-			{
-				sharedMaterial = value;
-				m_owned[0] = true;
-			}
-		}
-
-		public Material[] materials
-		{
-			get
-			{
-				for (int i = 0; i < m_materials.Length; i++)
-				{
-					Own(i);
-				}
-				return (Material[])m_materials.Clone();
-			}
-			set
-			{
-				sharedMaterials = value;
-				for (int i = 0; i < m_owned.Length; i++)
-				{
-					m_owned[i] = true;
-				}
-			}
-		}
-
-		void Own(int i)
-		{
-			if (!m_owned[i] && (object)m_materials[i] != null)
-			{
-				Material copy = new Material(m_materials[i]);
-				copy.name = m_materials[i].name + " (Instance)";
-				m_materials[i] = copy;
-			}
-			m_owned[i] = true;
 		}
 	}
 
@@ -395,53 +277,30 @@ namespace UnityEngine
 			}
 			set { m_mesh = value; }
 		}
-
-		public Mesh sharedMesh
-		{
-			get { return m_mesh; }
-			set { m_mesh = value; }
-		}
 	}
 	#endregion
 
 	#region Physics (values only)
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
 	}
 
 	public class MeshCollider : Collider
 	{
 		public bool convex;
-		public Mesh sharedMesh;
 	}
 
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool isKinematic;
-		public bool useGravity = true;
-
-		public void AddForce(Vector3 force)
-		{
-		}
 	}
 
 	/// <summary>
@@ -450,7 +309,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		GameObject m_gameObject;
-		Transform m_transform;
 
 		public Collider collider { get; set; }
 		public Rigidbody rigidbody { get; set; }
@@ -472,32 +330,12 @@ namespace UnityEngine
 			}
 			set { m_gameObject = value; }
 		}
-
-		public Transform transform
-		{
-			get
-			{
-				if ((object)m_transform != null)
-				{
-					return m_transform;
-				}
-				GameObject go = gameObject;
-				return (object)go != null ? go.transform : null;
-			}
-			set { m_transform = value; }
-		}
 	}
 	#endregion
 
 	#region Old GUI elements
 	public class GUIText : Behaviour
 	{
-		public string text = "";
-	}
-
-	public class GUITexture : Behaviour
-	{
-		public Texture texture;
 	}
 	#endregion
 }

@@ -95,7 +95,7 @@ namespace UnityEngine
 					IEnumerator routine = Call(b, "Start") as IEnumerator;
 					if (routine != null)
 					{
-						StartCoroutine(b, routine, "Start");
+						StartCoroutine(b, routine);
 					}
 				}
 			}
@@ -529,7 +529,7 @@ namespace UnityEngine
 			IEnumerator routine = InvokeMethod(b, chosen, args) as IEnumerator;
 			if (routine != null && !b.m_destroyed)
 			{
-				StartCoroutine(b, routine, name);
+				StartCoroutine(b, routine);
 			}
 			return true;
 		}
@@ -699,7 +699,7 @@ namespace UnityEngine
 		#endregion
 
 		#region Coroutines
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 			{
@@ -707,49 +707,10 @@ namespace UnityEngine
 			}
 			Coroutine c = new Coroutine();
 			c.m_owner = owner;
-			c.m_root = routine;
-			c.m_methodName = methodName;
 			c.m_stack.Add(routine);
 			s_coroutines.Add(c);
 			Advance(c);
 			return c;
-		}
-
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, string methodName, object value, bool hasValue)
-		{
-			MethodSet set = Methods(owner.GetType(), methodName);
-			if (!hasValue && set.plain != null)
-			{
-				return StartCoroutine(owner, InvokeMethod(owner, set.plain, null) as IEnumerator, methodName);
-			}
-			for (int i = 0; i < set.methods.Length; i++)
-			{
-				MethodInfo m = set.methods[i];
-				int count = set.counts[i];
-				object converted = null;
-				if ((count == 1 && Fits(m.GetParameters()[0].ParameterType, value, out converted)) || (count == 0 && !hasValue))
-				{
-					IEnumerator routine = InvokeMethod(owner, m, count == 0 ? null : new object[] { converted }) as IEnumerator;
-					return StartCoroutine(owner, routine, methodName);
-				}
-			}
-			if (set.plain != null)
-			{
-				return StartCoroutine(owner, InvokeMethod(owner, set.plain, null) as IEnumerator, methodName);
-			}
-			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-			return null;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
-		{
-			foreach (Coroutine c in s_coroutines)
-			{
-				if (ReferenceEquals(c.m_owner, owner) && !c.m_done && match(c))
-				{
-					c.m_done = true;
-				}
-			}
 		}
 
 		static bool OwnerGone(Coroutine c)
@@ -801,8 +762,6 @@ namespace UnityEngine
 				}
 				c.m_wait = yielded;
 				c.m_resumeFrame = Time.frameCount + 1;
-				WaitForSeconds seconds = yielded as WaitForSeconds;
-				c.m_resumeTime = seconds != null ? Time.s_time + seconds.m_seconds : 0;
 				break;
 			}
 		}
@@ -812,10 +771,6 @@ namespace UnityEngine
 			if (Time.frameCount < c.m_resumeFrame)
 			{
 				return false;
-			}
-			if (c.m_wait is WaitForSeconds)
-			{
-				return Time.s_time + TIME_SLACK >= c.m_resumeTime;
 			}
 			if (c.m_wait is WWW)
 			{
@@ -968,16 +923,6 @@ namespace UnityEngine
 		{
 			s_pendingLevel = name;
 			Application.isLoadingLevel = true;
-		}
-
-		internal static void RequestLevel(int index)
-		{
-			if (index < 0 || index >= s_sceneNames.Count)
-			{
-				Debug.LogError("LoadLevel: there is no registered scene number " + index);
-				return;
-			}
-			RequestLevel(s_sceneNames[index]);
 		}
 
 		static void LoadPendingLevel()

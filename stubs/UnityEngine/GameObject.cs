@@ -18,10 +18,6 @@ namespace UnityEngine
 		internal bool m_dontDestroyOnLoad;
 		internal bool m_destroying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			m_name = name;
@@ -74,12 +70,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return m_activeSelf; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_activeSelf == value)
@@ -102,19 +92,12 @@ namespace UnityEngine
 				SetFlagRecursively(child, state);
 			}
 		}
-
-		public bool CompareTag(string tag)
-		{
-			return m_tag == tag;
-		}
 		#endregion
 
 		#region Shortcuts
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		#endregion
 
 		#region Adding components
@@ -221,45 +204,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_components)
-			{
-				if (c is T)
-				{
-					list.Add((T)(object)c);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					list.Add(c);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(m_transform, false, c => type.IsInstanceOfType(c), list);
-			return list.Count > 0 ? list[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return GetComponentsInChildren<T>(false);
@@ -301,33 +245,10 @@ namespace UnityEngine
 		#region Messages
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!EngineHost.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			List<GameObject> all = new List<GameObject>();
-			EngineHost.CollectTree(this, all);
-			bool received = false;
-			foreach (GameObject go in all)
-			{
-				if (!go.m_destroyed && EngineHost.SendMessageTo(go, methodName, parameter))
-				{
-					received = true;
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}

@@ -26,11 +26,6 @@ namespace UnityEngine
 			set { m_name = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return m_id;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -91,21 +86,6 @@ namespace UnityEngine
 			EngineHost.Destroy(obj, 0f);
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			EngineHost.Destroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			EngineHost.DestroyNow(obj);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			EngineHost.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -122,11 +102,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			return EngineHost.Instantiate(original, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return EngineHost.Instantiate(original, true, position, rotation);
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -199,14 +174,6 @@ namespace UnityEngine
 
 		#region Components
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 		#endregion
 
 		#region Messages
@@ -214,16 +181,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, null, options); }
 		#endregion
-
-		public bool CompareTag(string tag)
-		{
-			return m_gameObject.CompareTag(tag);
-		}
 	}
 
 	/// <summary>
@@ -237,11 +195,6 @@ namespace UnityEngine
 		{
 			get { return m_enabled; }
 			set { EngineHost.SetEnabled(this, value); }
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_enabled && (object)m_gameObject != null && m_gameObject.activeInHierarchy; }
 		}
 	}
 }

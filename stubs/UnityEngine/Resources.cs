@@ -20,11 +20,6 @@ namespace UnityEngine
 			return Load(path, null);
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (string.IsNullOrEmpty(path))
@@ -48,11 +43,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			return new AsyncOperation();
 		}
 
 		#region Files
@@ -258,24 +248,12 @@ namespace UnityEngine
 	{
 		byte[] m_bytes;
 
-		public TextAsset()
-		{
-			m_bytes = new byte[0];
-		}
-
-		public TextAsset(string text)
-		{
-			m_bytes = Encoding.UTF8.GetBytes(text ?? "");
-		}
-
 		internal TextAsset(byte[] bytes)
 		{
 			m_bytes = bytes;
 		}
 
 		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
-
-		public byte[] bytes { get { return m_bytes; } }
 
 		public override string ToString()
 		{
@@ -307,21 +285,6 @@ namespace UnityEngine
 			bundle.name = name;
 			bundle.m_mainAsset = PrefabText.Build(text, name);
 			return bundle;
-		}
-
-		public Object Load(string name)
-		{
-			if ((object)m_mainAsset != null && string.Equals(m_mainAsset.name, name, StringComparison.OrdinalIgnoreCase))
-			{
-				return m_mainAsset;
-			}
-			return null;
-		}
-
-		public Object Load(string name, Type type)
-		{
-			Object o = Load(name);
-			return (object)o != null && (type == null || type.IsInstanceOfType(o)) ? o : null;
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
@@ -380,12 +343,7 @@ namespace UnityEngine
 			return url;
 		}
 
-		public string url { get { return m_url; } }
 		public bool isDone { get { return Time.frameCount > m_frame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public string error { get { return m_error; } }
-		public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
-		public string text { get { return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); } }
 
 		public AssetBundle assetBundle
 		{

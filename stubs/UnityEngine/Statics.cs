@@ -60,31 +60,15 @@ namespace UnityEngine
 	/// </summary>
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
-
 		static string Text(object message)
 		{
 			return message == null ? "Null" : message.ToString();
 		}
 
 		public static void Log(object message) { EngineHost.Write(Text(message)); }
-		public static void Log(object message, Object context) { EngineHost.Write(Text(message)); }
 		public static void LogWarning(object message) { EngineHost.Write("Warning: " + Text(message)); }
 		public static void LogWarning(object message, Object context) { EngineHost.Write("Warning: " + Text(message)); }
 		public static void LogError(object message) { EngineHost.Write("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { EngineHost.Write("Error: " + Text(message)); }
-
-		public static void LogException(Exception exception)
-		{
-			EngineHost.LogException(exception);
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 	#endregion
 
@@ -93,15 +77,8 @@ namespace UnityEngine
 	{
 		OSXEditor,
 		OSXPlayer,
-		WindowsPlayer,
 		WindowsEditor,
-		IPhonePlayer,
-		Android,
-		MetroPlayerX86,
-		MetroPlayerX64,
-		MetroPlayerARM,
-		PSM,
-		PSP2
+		Android
 	}
 
 	/// <summary>
@@ -118,8 +95,6 @@ namespace UnityEngine
 		public static int loadedLevel { get; set; }
 		public static bool isLoadingLevel { get; internal set; }
 		public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
 
 		public static string persistentDataPath
 		{
@@ -127,48 +102,22 @@ namespace UnityEngine
 			set { s_persistentDataPath = value; }
 		}
 
-		public static bool isEditor
-		{
-			get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; }
-		}
-
 		/// <summary>Loads the level at the end of the frame (see EngineHost.Step).</summary>
 		public static void LoadLevel(string name)
 		{
 			EngineHost.RequestLevel(name);
 		}
-
-		/// <summary>Loads the index-th registered scene.</summary>
-		public static void LoadLevel(int index)
-		{
-			EngineHost.RequestLevel(index);
-		}
-
-		public static void Quit()
-		{
-			EngineHost.QuitRequested = true;
-		}
-
-		public static void OpenURL(string url)
-		{
-			Debug.Log("OpenURL: " + url);
-		}
 	}
 
 	public enum ScreenOrientation
 	{
-		Unknown = 0,
 		Portrait = 1,
 		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
-		Landscape = 3
+		LandscapeLeft = 3
 	}
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
@@ -218,20 +167,11 @@ namespace UnityEngine
 	#region Input
 	public enum KeyCode
 	{
-		None,
-		Backspace,
-		Return,
 		Escape,
-		Space,
 		UpArrow,
 		DownArrow,
 		RightArrow,
-		LeftArrow,
-		A,
-		D,
-		S,
-		W,
-		Menu
+		LeftArrow
 	}
 
 	/// <summary>
@@ -296,32 +236,7 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_keysNow.Contains(key) && !s_keysBefore.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !s_keysNow.Contains(key) && s_keysBefore.Contains(key); }
-		public static bool GetMouseButton(int button) { return s_buttons.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return s_buttonsNow.Contains(button) && !s_buttonsBefore.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return !s_buttonsNow.Contains(button) && s_buttonsBefore.Contains(button); }
-
-		public static bool anyKeyDown
-		{
-			get
-			{
-				foreach (KeyCode k in s_keysNow)
-				{
-					if (!s_keysBefore.Contains(k))
-					{
-						return true;
-					}
-				}
-				foreach (int b in s_buttonsNow)
-				{
-					if (!s_buttonsBefore.Contains(b))
-					{
-						return true;
-					}
-				}
-				return false;
-			}
-		}
 	}
 	#endregion
 
@@ -368,21 +283,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (max - min) * value;
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
 		}
 	}
 	#endregion
@@ -495,10 +395,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static string GetString(string key) { return GetString(key, ""); }
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			string s;
@@ -517,19 +413,6 @@ namespace UnityEngine
 		{
 			string s;
 			return TryGet(key, 's', out s) ? s : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-			{
-				Write();
-			}
 		}
 
 		public static void DeleteAll()
@@ -560,18 +443,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 from, Vector3 direction)
 		{
 			Rays.Add((from, direction, color));
-		}
-
-		public static void DrawLine(Vector3 from, Vector3 to)
-		{
-		}
-
-		public static void DrawWireSphere(Vector3 center, float radius)
-		{
-		}
-
-		public static void DrawSphere(Vector3 center, float radius)
-		{
 		}
 	}
 	#endregion

@@ -92,12 +92,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
@@ -108,11 +102,6 @@ namespace UnityEngine
 		{
 			get { return rotation * Vector3.up; }
 		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
 		#endregion
 
 		#region Hierarchy
@@ -120,11 +109,6 @@ namespace UnityEngine
 		{
 			get { return m_parent; }
 			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
 		}
 
 		public void SetParent(Transform parent, bool worldPositionStays)
@@ -176,13 +160,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return m_children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return m_children[index];
-		}
-
 		public Transform Find(string name)
 		{
 			if (name == null)
@@ -231,97 +208,19 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_children.ToArray().GetEnumerator();
 		}
 		#endregion
 
-		#region Space conversions
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		public Vector3 TransformPoint(Vector3 position)
-		{
-			return this.position + rotation * position;
-		}
-
-		public Vector3 InverseTransformPoint(Vector3 position)
-		{
-			return Quaternion.Inverse(rotation) * (position - this.position);
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-		#endregion
-
 		#region Moving
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-			{
-				m_localRotation = m_localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self)
-			{
-				m_localRotation = m_localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
 		/// <summary>
 		/// Old form: turns about a world axis through the transform's own position.
 		/// </summary>
 		public void RotateAround(Vector3 axis, float angle)
 		{
 			rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 
 		public void LookAt(Vector3 worldPosition)
@@ -336,36 +235,6 @@ namespace UnityEngine
 			{
 				rotation = Quaternion.LookRotation(dir, worldUp);
 			}
-		}
-
-		public void LookAt(Transform target)
-		{
-			if ((object)target != null)
-			{
-				LookAt(target.position, Vector3.up);
-			}
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-			{
-				position = position + rotation * translation;
-			}
-			else
-			{
-				position = position + translation;
-			}
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
 		}
 		#endregion
 	}
