@@ -10,8 +10,8 @@ public static class Multiplayer
 	public static bool Setup()
 	{
 		ConnectionManager.USE_LOOP_BACK = true;
-		Kept("ConnectionManager").AddComponent<ConnectionManager>();
-		Kept("OnlineConnectionManager").AddComponent<OnlineConnectionManager>();
+		Scenes.Kept("ConnectionManager").AddComponent<ConnectionManager>();
+		Scenes.Kept("OnlineConnectionManager").AddComponent<OnlineConnectionManager>();
 
 		OnlineConnectionManager.INSTANCE.Connect();
 		if (!Program.RunUntil(() => OnlineConnectionManager.INSTANCE.Connection.LastJoinedRoom != null, 30))
@@ -24,12 +24,5 @@ public static class Multiplayer
 		GameManager.Instance.PlayMode = ePlayMode.playmode_multiplayer;
 		CONST.MM_TYPE = eMMType.online;
 		return true;
-	}
-
-	private static GameObject Kept(string name)
-	{
-		GameObject go = new GameObject(name);
-		UnityEngine.Object.DontDestroyOnLoad(go);
-		return go;
 	}
 }

@@ -22,7 +22,7 @@ public static class Scenes
 		}
 	}
 
-	private static GameObject Kept(string name)
+	public static GameObject Kept(string name)
 	{
 		GameObject go = new GameObject(name);
 		Object.DontDestroyOnLoad(go);
