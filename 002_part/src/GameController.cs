@@ -298,13 +298,13 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Leaving through the disconnect alert goes back to the multiplayer scene. timeScale is
-    /// restored here to a non-zero value because a disconnect may have left it at 0.
+    /// restored here to normal speed (1) because a disconnect may have left it at 0.
     /// </summary>
     private void alertButtonClicked( string text )
     {
         Debug.Log( "alert button clicked: " + text );
         CleanUpLevel();
-        Time.timeScale = 2f;
+        Time.timeScale = 1f;
         PopUpController.INSTANCE.HidePopup();
         // load next level --> its the same like we are trying with back button
         string cLevelName = GameManager.GetLevelName (eGameState.gamestate_multiplayer);

@@ -49,13 +49,14 @@ public class RRInput : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 1 full throttle, -1 brake.
+	/// 1 full throttle, -1 brake. The pad's buttons count only while the pad is connected, because
+	/// PowerVInput keeps their last state after it drops.
 	/// </summary>
 	public static float GetThrottle()
 	{
-		if (IsPressed(PowerVKeyCode.KEYCODE_DPAD_UP) || IsPressed(PowerVKeyCode.KEYCODE_BUTTON_A))
+		if (IsPressed(PowerVKeyCode.KEYCODE_DPAD_UP) || (s_padConnected && IsPressed(PowerVKeyCode.KEYCODE_BUTTON_A)))
 			return 1f;
-		if (IsPressed(PowerVKeyCode.KEYCODE_DPAD_DOWN) || IsPressed(PowerVKeyCode.KEYCODE_BUTTON_B))
+		if (IsPressed(PowerVKeyCode.KEYCODE_DPAD_DOWN) || (s_padConnected && IsPressed(PowerVKeyCode.KEYCODE_BUTTON_B)))
 			return -1f;
 		return 0f;
 	}

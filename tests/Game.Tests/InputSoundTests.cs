@@ -78,6 +78,24 @@ public class InputSoundTests : GameTest
 	}
 
 	[Fact]
+	public void PadLostWhileAIsHeldNoLongerThrottles()
+	{
+		StartFirstScene();
+		MOGAController.Connected = true;
+		MOGAController.SetKey(96, true);
+		Step(2);
+		Assert.Equal(1f, RRInput.GetThrottle());
+
+		MOGAController.Connected = false;
+		MOGAController.SetKey(96, false);
+		Step();
+		Assert.Equal(0f, RRInput.GetThrottle());
+		Input.SetKey(KeyCode.UpArrow, true);
+		Step();
+		Assert.Equal(1f, RRInput.GetThrottle());
+	}
+
+	[Fact]
 	public void FocusPausesAndResumesThePadAndDestroyExitsIt()
 	{
 		StartFirstScene();

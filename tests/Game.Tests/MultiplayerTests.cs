@@ -310,6 +310,11 @@ public class MultiplayerTests : GameTest
 
 		Prime31.EtceteraAndroid.ClickAlertButton();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "multiplayer", 30));
+		// The game runs on at normal speed: one second of game time for each second of frames.
+		Assert.Equal(1f, Time.timeScale);
+		float start = Time.time;
+		Step(10);
+		Assert.Equal(start + 10 * Program.FRAME_TIME, Time.time, 3);
 	}
 
 	[Theory]
