@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class GameKitTestObjectJS : MonoBehaviour
@@ -13,8 +14,8 @@ public class GameKitTestObjectJS : MonoBehaviour
 		// Anything other than exactly two parts leaves the position unchanged.
 		if (array.Length == 2)
 		{
-			float x = float.Parse(array[0]);
-			float y = float.Parse(array[1]);
+			float x = float.Parse(array[0], CultureInfo.InvariantCulture);
+			float y = float.Parse(array[1], CultureInfo.InvariantCulture);
 			Vector3 vec = new Vector3(x,y,0);
 			someTransform.position = vec;		
 		}

@@ -6,8 +6,8 @@ public class CONST
 {
 
     public const float MASS_LIGHT   = 1;
-    public const float MASS_MEDIUM  = 100;
-    public const float MASS_HEAVY   = 5;
+    public const float MASS_MEDIUM  = 5;
+    public const float MASS_HEAVY   = 100;
     public const float MASS_CAR     = 200;
     public const float MASS_BUMPER  = 4;
 

@@ -61,9 +61,9 @@ class EventDispatcherManager
 		{
 			List<CallBack> funcList = _propDictionary[key];
 			
-			// A listener that adds or removes callbacks for this key during dispatch changes the
-			// list while it is being looped over, which makes the loop throw.
-			foreach(CallBack func in funcList)
+			// The loop runs over a copy, so a listener may add or remove callbacks for this key
+			// during dispatch; the change takes effect from the next dispatch.
+			foreach(CallBack func in funcList.ToArray())
 			{
 				func(evt);
 			}

@@ -263,7 +263,7 @@ public class LevelParser : MonoBehaviour
         t.parent.gameObject.tag = "collision";
         t.parent.gameObject.layer = 20; // Rigidbody_dynamic
         t.parent.gameObject.AddComponent(typeof(Rigidbody));
-        t.parent.rigidbody.mass = 100f;
+        t.parent.rigidbody.mass = 5f;
         t.parent.rigidbody.drag = 0.5f;
 
         GameController.GetInstance().AddDynamicObject(t.parent.gameObject);
@@ -279,7 +279,7 @@ public class LevelParser : MonoBehaviour
         t.parent.gameObject.tag = "collision";
         t.parent.gameObject.layer = 20; // Rigidbody_dynamic
         t.parent.gameObject.AddComponent(typeof(Rigidbody));
-        t.parent.rigidbody.mass = 5f;
+        t.parent.rigidbody.mass = 100f;
         t.parent.rigidbody.drag = 1f;
 
         GameController.GetInstance().AddDynamicObject(t.parent.gameObject);

@@ -209,11 +209,11 @@ public class PowerVInput : MonoBehaviour {
        		int DpadLeft = mController.getKeyCode(21);
 	    	int DpadRight = mController.getKeyCode(22);
 
-            AXIS_X = mController.getKeyCode(0);
-            AXIS_Y = mController.getKeyCode(1);
-            AXIS_Z = mController.getKeyCode(11);
+            AXIS_X = mController.getAxisValue(0);
+            AXIS_Y = mController.getAxisValue(1);
+            AXIS_Z = mController.getAxisValue(11);
 
-            float TiltX = mController.getKeyCode(14);
+            float TiltX = mController.getAxisValue(14);
 
             // IS_MOGA_PRO, the PRO axes and the triggers are written only on this path, so they
             // keep their previous values when isPro is not 1.

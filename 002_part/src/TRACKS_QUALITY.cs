@@ -649,7 +649,7 @@ public class TRACKS_QUALITY
 					// Track-specific copies live in slots 11 to 14. These are the four slots whose
 					// common suffix is empty, so they never collide with a common-texture copy.
 					// Pair number i/2 maps to slot 11+i/2, so the third pair (i=4) uses slot 13. A
-					// fifth pair would need slot 15, outside the 15-slot array, so each track list
+					// fifth pair would need slot 15, which holds the sky copy, so each track list
 					// can hold at most four pairs.
 					int iMatIdex=11+i/2;
 
@@ -731,9 +731,9 @@ public class TRACKS_QUALITY
 					// the first, so all of them end up on the shared copy. It runs even when a
 					// texture failed to load.
 					r.sharedMaterial=arMaterials[iMatIdex];
-				}
 
-				bFound=true;
+					bFound=true;
+				}
 			}
 		}
 
@@ -746,19 +746,23 @@ public class TRACKS_QUALITY
 	private static bool TryApplySkyMaterial(Renderer r, ref Material[] arMaterials, int trackID)
 	{
 		// The sky name compare lowercases and trims both sides, so a material named "
-		// Sky_05_Material" still matches for trackID 5. The copy goes into slot 9, the same slot
-		// used by the sky01 common texture. If slot 9 is already filled, by an earlier sky
-		// renderer or by a sky01 copy, this returns false and the renderer keeps its material.
+		// Sky_05_Material" still matches for trackID 5. The copy goes into slot 15, apart from the
+		// sky01 common copy in slot 9, and later sky renderers are moved onto the same copy.
 		if(r.sharedMaterial&&
 			trackID!=13&&//Track 13 doesn't have sk option(sky is a shader on the object)
-			r.sharedMaterial.name.ToLower().Trim()==string.Format(c_szSkyMaterialName, trackID).ToLower().Trim()&&
-			!arMaterials[9])
+			r.sharedMaterial.name.ToLower().Trim()==string.Format(c_szSkyMaterialName, trackID).ToLower().Trim())
 		{
+			if(arMaterials[15])
+			{
+				r.sharedMaterial=arMaterials[15];
+				return true;
+			}
+
 			//Create copy of property so we don't modify original material
-			arMaterials[9]=new Material(r.sharedMaterial);
+			arMaterials[15]=new Material(r.sharedMaterial);
 
 			// A shader without _MainTex or _DetailTex simply skips that texture.
-			if(arMaterials[9].HasProperty("_MainTex"))
+			if(arMaterials[15].HasProperty("_MainTex"))
 			{
 				// The path is the Sky01 quality folder followed by the track prefix and the Sky01
 				// suffix.
@@ -769,7 +773,7 @@ public class TRACKS_QUALITY
 				if(tSkyTexture)
 				{
 					//Apply texture to the copy so we don't modify original material
-					arMaterials[9].SetTexture("_MainTex", tSkyTexture);
+					arMaterials[15].SetTexture("_MainTex", tSkyTexture);
 				}
 				else
 				{
@@ -777,7 +781,7 @@ public class TRACKS_QUALITY
 				}
 			}
 
-			if(arMaterials[9].HasProperty("_DetailTex"))
+			if(arMaterials[15].HasProperty("_DetailTex"))
 			{
 				// _DetailTex takes the Sky02 texture, at the quality from the Sky02 row.
 				string strTexturePath="Textures/Tracks/"+GetTextureQualityFolder(eTrackCommonTexture.Sky02, trackID-1)+"/"+GetTextureName(eTrackCommonTexture.Sky02, trackID);
@@ -787,7 +791,7 @@ public class TRACKS_QUALITY
 				if(tSkyTexture)
 				{
 					//Apply texture to the copy so we don't modify original material
-					arMaterials[9].SetTexture("_DetailTex", tSkyTexture);
+					arMaterials[15].SetTexture("_DetailTex", tSkyTexture);
 				}
 				else
 				{
@@ -796,14 +800,13 @@ public class TRACKS_QUALITY
 			}
 
 			// The renderer switches to the copy even if a sky texture failed to load.
-			r.sharedMaterial=arMaterials[9];
+			r.sharedMaterial=arMaterials[15];
 
-			// Returns true only when this call created the sky copy.
+			// Returns true whenever the renderer is moved onto the sky copy.
 			return true;
 		}
 
-		// Also returned for trackID 13, for any non-sky material, and once slot 9 is already
-		// taken.
+		// Also returned for trackID 13 and for any non-sky material.
 		return false;
 	}
 
@@ -812,11 +815,11 @@ public class TRACKS_QUALITY
 	/// </summary>
 	static public void ApplyTrackQuality(ref GameObject trackRootNode, int trackID)
 	{
-		// Slots 0 to 10 hold the copies of the common materials, and slot 9 is also where the sky
-		// copy goes. Slots 11 to 14 hold track-specific copies. The cache lives only for this
+		// Slots 0 to 10 hold the copies of the common materials, slots 11 to 14 the track-specific
+		// copies and slot 15 the sky copy. The cache lives only for this
 		// call, so each call creates new copies. The caller must pass a trackID from 1 to 13, and
 		// CONST.DEVICE_CLASS must be from 0 to 14.
-		Material[] arMaterials=new Material[15];
+		Material[] arMaterials=new Material[16];
 
 		//Parse all object to replace material on them
 		foreach(Renderer r in trackRootNode.GetComponentsInChildren<Renderer>())
@@ -825,7 +828,7 @@ public class TRACKS_QUALITY
 			// unmatched renderers go on to the sky and track-specific checks.
 			bool bMaterialFound=false;
 
-			// The limit of 15 matches both the suffix list and the slot array. The compare
+			// The limit of 15 matches the suffix list. The compare
 			// lowercases both sides but does not trim them. The loop does not stop at a match, but
 			// the suffix names all differ, so at most one full name can equal the material's name.
 			for(int i=0;i<15;i++)

@@ -80,12 +80,12 @@ public class UISoundController : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Volume changes apply only to music that is playing; the next load reads the setting again
-	/// anyway.
+	/// Volume changes apply to music that is playing or paused; the next load reads the setting
+	/// again anyway.
 	/// </summary>
 	public void AdjustUIMusicVolume()
 	{		
-		if(uiMusicGO.audio.isPlaying)
+		if(uiMusicGO.audio.clip != null)
 		{
 			uiMusicGO.audio.volume = GAME_SETTINGS.MusicVolume * 0.6f;
 		}

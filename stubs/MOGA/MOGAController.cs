@@ -9,9 +9,6 @@ public class MOGAController
 	private const int STATE_CONNECTION = 1;
 	private const int STATE_IS_PRO = 4;
 
-	// Codes that getKeyCode reads as an axis value (cast to int) instead of a button.
-	private static readonly int[] KEY_AXIS_CODES = { 0, 1, 11, 14 };
-
 	/// <summary>Host/test side: whether a pad is connected, and whether it is a MOGA Pro.</summary>
 	public static bool Connected;
 	public static bool IsPro;
@@ -99,13 +96,9 @@ public class MOGAController
 		return 0;
 	}
 
-	/// <summary>A key: 0 pressed, 1 released (keys never set read released). Codes 0, 1, 11, 14: the axis as int.</summary>
+	/// <summary>A key: 0 pressed, 1 released (keys never set read released).</summary>
 	public int getKeyCode(int code)
 	{
-		if (System.Array.IndexOf(KEY_AXIS_CODES, code) >= 0)
-		{
-			return (int)getAxisValue(code);
-		}
 		bool pressed;
 		if (s_keys.TryGetValue(code, out pressed) && pressed)
 		{

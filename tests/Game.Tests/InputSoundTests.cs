@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -44,12 +45,13 @@ public class InputSoundTests : GameTest
 	}
 
 	[Theory]
-	// Pro, axis (0 X, 1 Y), stick value, raw D-pad key held, steering, throttle
+	// Pro, axis (0 X, 1 Y), stick value, raw key held, steering, throttle
 	[InlineData(true, 0, 0.5f, 21, 1f, 0f)]
 	[InlineData(true, 0, -0.2f, 22, -1f, 0f)]
 	[InlineData(true, 0, 0.1f, 21, -1f, 0f)]
 	[InlineData(true, 1, 0.5f, 19, 0f, -1f)]
 	[InlineData(false, 0, 0.5f, 21, -1f, 0f)]
+	[InlineData(false, 0, 0.5f, 96, 0.5f, 1f)]
 	public void ProStickOverridesTheDpadPastTheClamp(bool pro, int axis, float value, int rawKey, float steer, float throttle)
 	{
 		StartFirstScene();
@@ -234,7 +236,11 @@ public class InputSoundTests : GameTest
 		GameKitTestObjectJS touch = new GameObject("GameKitTestObject").AddComponent<GameKitTestObjectJS>();
 		touch.someTransform = touch.transform;
 		touch.transform.position = new Vector3(1f, 2f, 0f);
+		// a device whose decimal separator is a comma still reads the dot
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		touch.gameObject.SendMessage("touchMovedToLocation", location);
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(new Vector3(x, y, 0f), touch.transform.position);
 	}
 
@@ -284,6 +290,16 @@ public class InputSoundTests : GameTest
 		EventDispatcherManager.GetInstance().removeEventListener("ping", b);
 		Assert.True(EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping")));
 		Assert.Equal("ba", calls);
+
+		// a listener that removes itself during dispatch lets the others run
+		CallBack once = null;
+		once = evt => { calls += "o"; EventDispatcherManager.GetInstance().removeEventListener("ping", once); };
+		EventDispatcherManager.GetInstance().addEventListener("ping", once);
+		EventDispatcherManager.GetInstance().addEventListener("ping", b);
+		calls = "";
+		EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping"));
+		EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping"));
+		Assert.Equal("obb", calls);
 	}
 
 	[Fact]

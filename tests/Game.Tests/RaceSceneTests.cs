@@ -224,10 +224,10 @@ public class RaceSceneTests : GameTest
 	[Theory]
 	[InlineData(1, "track01_barriers", "_MainTex", "track01_barriers", true, null)]
 	[InlineData(1, "TRACK01_Barriers", "_LightMap", "track01_lightmap", true, null)]
-	[InlineData(1, " Sky_01_Material ", "_DetailTex", "track01_sky02", false, null)]
+	[InlineData(1, " Sky_01_Material ", "_DetailTex", "track01_sky02", true, null)]
 	[InlineData(1, "track01_billboards", "_MainTex", "old", true, "Cannot find texture : Textures/Tracks/Large/track01_billboards")]
 	[InlineData(1, "track01_barriers", "_Cube", "old", true, "Cannot find CubeMap : Textures/Tracks/Large/track01_specular")]
-	[InlineData(2, "sky_02_material", "_MainTex", "old", false, "Cannot find sky texture : Textures/Tracks/Large/track02_sky01")]
+	[InlineData(2, "sky_02_material", "_MainTex", "old", true, "Cannot find sky texture : Textures/Tracks/Large/track02_sky01")]
 	[InlineData(2, "Sun", "_MainTex", "old", true, "Cannot find track specific texture : Textures/Tracks/Large/track02_sun")]
 	[InlineData(2, "sun", "_MainTex", null, false, null)]
 	public void TrackQuality_SwapsMaterialsForCopiesWithQualityTextures(int track, string materialName, string property, string texture, bool copyShared, string warning)
@@ -246,7 +246,6 @@ public class RaceSceneTests : GameTest
 
 		TRACKS_QUALITY.ApplyTrackQuality(ref root, track);
 
-		// The sky copy goes to the first sky renderer only; a second one keeps its material.
 		Assert.Equal("old", original.GetTexture(property).name);
 		Assert.Same(copyShared ? renderers[0].sharedMaterial : original, renderers[1].sharedMaterial);
 		if (texture == null)
@@ -258,6 +257,26 @@ public class RaceSceneTests : GameTest
 		Assert.Equal(texture, renderers[0].sharedMaterial.GetTexture(property).name);
 		List<string> warnings = EngineHost.Log.FindAll(line => line.StartsWith("Warning: "));
 		Assert.Equal(warning == null ? new string[0] : new[] { "Warning: " + warning }, warnings);
+	}
+
+	[Fact]
+	public void TrackQuality_SkyAndCommonSky01KeepTheirOwnCopies()
+	{
+		GameObject root = new GameObject("rootenv");
+		Renderer[] renderers = new Renderer[2];
+		string[] names = { "sky_01_material", "track01_sky01" };
+		for (int i = 0; i < renderers.Length; i++)
+		{
+			GameObject part = new GameObject("part");
+			part.transform.parent = root.transform;
+			renderers[i] = part.AddComponent<MeshRenderer>();
+			renderers[i].sharedMaterial = new Material(Shader.Find("Diffuse")) { name = names[i] };
+		}
+
+		TRACKS_QUALITY.ApplyTrackQuality(ref root, 1);
+
+		Assert.NotSame(renderers[0].sharedMaterial, renderers[1].sharedMaterial);
+		Assert.Equal("track01_sky01", renderers[1].sharedMaterial.name);
 	}
 
 	[Theory]
