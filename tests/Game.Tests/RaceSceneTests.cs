@@ -221,6 +221,20 @@ public class RaceSceneTests : GameTest
 		Assert.Equal(new object[] { only }, AIPathController.GetInstance().GetPath(1).ToArray());
 	}
 
+	// One renderer under the root for each material, in order.
+	private static Renderer[] Parts(GameObject root, params Material[] materials)
+	{
+		Renderer[] renderers = new Renderer[materials.Length];
+		for (int i = 0; i < renderers.Length; i++)
+		{
+			GameObject part = new GameObject("part");
+			part.transform.parent = root.transform;
+			renderers[i] = part.AddComponent<MeshRenderer>();
+			renderers[i].sharedMaterial = materials[i];
+		}
+		return renderers;
+	}
+
 	[Theory]
 	[InlineData(1, "track01_barriers", "_MainTex", "track01_barriers", true, null)]
 	[InlineData(1, "TRACK01_Barriers", "_LightMap", "track01_lightmap", true, null)]
@@ -235,14 +249,7 @@ public class RaceSceneTests : GameTest
 		GameObject root = new GameObject("rootenv");
 		Material original = new Material(Shader.Find("Diffuse")) { name = materialName };
 		original.SetTexture(property, new Texture2D { name = "old" });
-		Renderer[] renderers = new Renderer[2];
-		for (int i = 0; i < renderers.Length; i++)
-		{
-			GameObject part = new GameObject("part");
-			part.transform.parent = root.transform;
-			renderers[i] = part.AddComponent<MeshRenderer>();
-			renderers[i].sharedMaterial = original;
-		}
+		Renderer[] renderers = Parts(root, original, original);
 
 		TRACKS_QUALITY.ApplyTrackQuality(ref root, track);
 
@@ -263,15 +270,9 @@ public class RaceSceneTests : GameTest
 	public void TrackQuality_SkyAndCommonSky01KeepTheirOwnCopies()
 	{
 		GameObject root = new GameObject("rootenv");
-		Renderer[] renderers = new Renderer[2];
-		string[] names = { "sky_01_material", "track01_sky01" };
-		for (int i = 0; i < renderers.Length; i++)
-		{
-			GameObject part = new GameObject("part");
-			part.transform.parent = root.transform;
-			renderers[i] = part.AddComponent<MeshRenderer>();
-			renderers[i].sharedMaterial = new Material(Shader.Find("Diffuse")) { name = names[i] };
-		}
+		Renderer[] renderers = Parts(root,
+			new Material(Shader.Find("Diffuse")) { name = "sky_01_material" },
+			new Material(Shader.Find("Diffuse")) { name = "track01_sky01" });
 
 		TRACKS_QUALITY.ApplyTrackQuality(ref root, 1);
 
