@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour
     private float m_onlineMMCheckInter = 20.0f;
     private bool m_alreadyDisconnected = false;
     private bool stopBGMusic;
-    private GameIntro m_introInstnace;
+    private GameIntro m_introInstance;
     private bool opponentIntroStarted = false;
     //Fade In object in the start
     /// <summary>
@@ -78,16 +78,16 @@ public class GameController : MonoBehaviour
     private int    opponentTimeLeft = 0;
     private bool   opponentHasFinished = false;
     DMEvent        lastEvt;
-    private bool   oppoenetReplayDone = false;
+    private bool   opponentReplayDone = false;
     private int    m_frameCount =0;
     private float  m_totalTime  = 0.0f;
-    private float  m_avgFps     = ( 1.0f / 30.0f );
+    private float  m_avgFrameTime = ( 1.0f / 30.0f );
     /// <summary>
     /// Both values start at 1/15 s, which means about 15 snapshots per second until
     /// AdjustMMSyncInterval changes the interval.
     /// </summary>
     private float  m_syncTimeLeft = ( 1.0f / 15.0f );
-    private float  mm_updateInterverl = ( 1.0f / 15.0f );
+    private float  mm_updateInterval = ( 1.0f / 15.0f );
 
     private ISFSObject syncData = new SFSObject ();
     #region Singleton
@@ -199,7 +199,7 @@ public class GameController : MonoBehaviour
         //BlackScreen
         blackScreen = (GameObject)Instantiate(Resources.Load("Prefabs/UI/Effects/FADE_IN_1280"));
         // The black screen is kept as a static cover that does not fade. It is removed one second
-        // into the intro by CleanUpBalckScreen.
+        // into the intro by CleanUpBlackScreen.
         FadeIn fadeIn = blackScreen.GetComponent<FadeIn>();
         fadeIn.enabled = false;
     }
@@ -365,13 +365,13 @@ public class GameController : MonoBehaviour
 
         // Create intro component
         // Invoke with delay then, Sequence 1 can be started afterward
-        m_introInstnace = (GameIntro)gameObject.AddComponent("GameIntro");
+        m_introInstance = (GameIntro)gameObject.AddComponent("GameIntro");
 
         //Clear black screen
-        Invoke("CleanUpBalckScreen", 1.0f);
+        Invoke("CleanUpBlackScreen", 1.0f);
     }
 
-    void CleanUpBalckScreen( ){
+    void CleanUpBlackScreen( ){
         Destroy(blackScreen);
     }
 
@@ -1151,7 +1151,7 @@ public class GameController : MonoBehaviour
         if (header == eMessageTag.skip_intro .ToString ()) {
             Debug.Log ("opponentSkipIntro");
             if (gameCurrentState == GameState.GameIntro) {
-                m_introInstnace.SendMessage("SkipIntro", SendMessageOptions.DontRequireReceiver);
+                m_introInstance.SendMessage("SkipIntro", SendMessageOptions.DontRequireReceiver);
             }
         } else
         if (header == eMessageTag.count_down .ToString () && opponentCountDown == false) {
@@ -1181,7 +1181,7 @@ public class GameController : MonoBehaviour
         if (header == eMessageTag.end_game .ToString () && opponentHasFinished == false) {
             CancelInvoke("SanityCheckforOnlineMM");
             opponentHasFinished = true;
-            Debug.Log ("oppoenetEndGame");
+            Debug.Log ("opponentEndGame");
 
 
             try {
@@ -1212,11 +1212,11 @@ public class GameController : MonoBehaviour
                 PrepareForEnding(lastEvt);
             }
             
-        } else if (header == eMessageTag.replay_done .ToString () && oppoenetReplayDone == false) {
+        } else if (header == eMessageTag.replay_done .ToString () && opponentReplayDone == false) {
             
-            Debug.Log ("oppoenetReplayDone");
+            Debug.Log ("opponentReplayDone");
             CancelInvoke("SanityCheckforOnlineMM");
-            oppoenetReplayDone = true;
+            opponentReplayDone = true;
             EndSequence3();
         } else if (header == eMessageTag.timer_update .ToString ()) {
             if (gameCurrentState == GameState.GameRunning) {
@@ -1251,9 +1251,9 @@ public class GameController : MonoBehaviour
         m_totalTime += timeDelta;
 
         // The frame time is averaged over 30 frames. For example, 30 frames in 0.5 s gives
-        // m_avgFps = 0.0167, which is seconds per frame despite the name.
+        // m_avgFrameTime = 0.0167 seconds per frame.
         if (m_frameCount == 30) {
-            m_avgFps = m_totalTime / m_frameCount;
+            m_avgFrameTime = m_totalTime / m_frameCount;
             m_frameCount = 0;
             m_totalTime = 0.0f;
         }
@@ -1298,8 +1298,8 @@ public class GameController : MonoBehaviour
                 }
 
                 // The timer is reset to the full interval rather than having the overshoot carried
-                // over, so the real period is slightly longer than mm_updateInterverl.
-                m_syncTimeLeft = mm_updateInterverl;
+                // over, so the real period is slightly longer than mm_updateInterval.
+                m_syncTimeLeft = mm_updateInterval;
 
             }
 
@@ -1320,11 +1320,11 @@ public class GameController : MonoBehaviour
         double nAvgPing = TimeManager.Instance.AveragePing;
         if (nAvgPing < 50) 
         {
-            mm_updateInterverl = 0.05f;
+            mm_updateInterval = 0.05f;
         }else if( nAvgPing < 100){
-            mm_updateInterverl = 1.0f/ 15.0f; 
+            mm_updateInterval = 1.0f/ 15.0f; 
         }else{
-            mm_updateInterverl = 0.1f; 
+            mm_updateInterval = 0.1f; 
         }
     }
 

@@ -58,7 +58,7 @@ public class LevelParser : MonoBehaviour
 
         //sort the checkpoints so that adjacent checkpoints are in ascending order,
         ArrayList checkPointArray = new ArrayList((CheckPoint[])unsortedCheckPoints);
-        checkPointArray.Sort(new myMonsterSorter());
+        checkPointArray.Sort(new CheckPointSorter());
 
 
         //Iterate through the referenced array of checkpoints
@@ -526,7 +526,7 @@ public class LevelParser : MonoBehaviour
         }
     }
 
-    public class myMonsterSorter : IComparer
+    public class CheckPointSorter : IComparer
     {
         int IComparer.Compare(System.Object x, System.Object y)
         {

@@ -33,13 +33,13 @@ public class Replayer
 			if (values.Length < 7)
 				continue;
 
-			m_shots.Add(new snapShot(new Vector3(F(values[0]), F(values[1]), F(values[2])),
-				Quaternion.Euler(0f, F(values[3]), 0f), F(values[4]), F(values[5]),
+			m_shots.Add(new snapShot(new Vector3(ParseFloat(values[0]), ParseFloat(values[1]), ParseFloat(values[2])),
+				Quaternion.Euler(0f, ParseFloat(values[3]), 0f), ParseFloat(values[4]), ParseFloat(values[5]),
 				long.Parse(values[6], CultureInfo.InvariantCulture)));
 		}
 	}
 
-	private static float F(string value)
+	private static float ParseFloat(string value)
 	{
 		return float.Parse(value, CultureInfo.InvariantCulture);
 	}

@@ -23,12 +23,12 @@ public class snapShot
 		this.score = score;
 	}
 
-	private static string F(float value)
+	private static string FormatFloat(float value)
 	{
 		return value.ToString("R", CultureInfo.InvariantCulture);
 	}
 
-	private static float P(Hashtable data, string key)
+	private static float ReadFloat(Hashtable data, string key)
 	{
 		float value = 0f;
 		object text = data[key];
@@ -40,15 +40,15 @@ public class snapShot
 	public Hashtable SerializedJSON()
 	{
 		Hashtable data = new Hashtable();
-		data.Add("px", F(position.x));
-		data.Add("py", F(position.y));
-		data.Add("pz", F(position.z));
-		data.Add("rx", F(rotation.x));
-		data.Add("ry", F(rotation.y));
-		data.Add("rz", F(rotation.z));
-		data.Add("rw", F(rotation.w));
-		data.Add("ms", F(motorSpeed));
-		data.Add("st", F(steer));
+		data.Add("px", FormatFloat(position.x));
+		data.Add("py", FormatFloat(position.y));
+		data.Add("pz", FormatFloat(position.z));
+		data.Add("rx", FormatFloat(rotation.x));
+		data.Add("ry", FormatFloat(rotation.y));
+		data.Add("rz", FormatFloat(rotation.z));
+		data.Add("rw", FormatFloat(rotation.w));
+		data.Add("ms", FormatFloat(motorSpeed));
+		data.Add("st", FormatFloat(steer));
 		data.Add("sc", score.ToString(CultureInfo.InvariantCulture));
 		return data;
 	}
@@ -58,8 +58,8 @@ public class snapShot
 		long score = 0;
 		if (data["sc"] != null)
 			long.TryParse(data["sc"].ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out score);
-		return new snapShot(new Vector3(P(data, "px"), P(data, "py"), P(data, "pz")),
-			new Quaternion(P(data, "rx"), P(data, "ry"), P(data, "rz"), P(data, "rw")),
-			P(data, "ms"), P(data, "st"), score);
+		return new snapShot(new Vector3(ReadFloat(data, "px"), ReadFloat(data, "py"), ReadFloat(data, "pz")),
+			new Quaternion(ReadFloat(data, "rx"), ReadFloat(data, "ry"), ReadFloat(data, "rz"), ReadFloat(data, "rw")),
+			ReadFloat(data, "ms"), ReadFloat(data, "st"), score);
 	}
 }

@@ -108,7 +108,7 @@ public class MultiplayerTests : GameTest
 		OnlineConnectionManager.USE_UDP = udp;
 		StartToMainMenu();
 		Assert.True(Race.Run("multiplayer", true));
-		foreach (string seen in new[] { "opponentSkipIntro", "opponentCountDown", "oppoenetEndGame", "oppoenetReplayDone" })
+		foreach (string seen in new[] { "opponentSkipIntro", "opponentCountDown", "opponentEndGame", "opponentReplayDone" })
 			Assert.Contains(seen, EngineHost.Log);
 		// A perfect tie with its echo is a loss.
 		Assert.Equal(SESSION.RECORD.TOTAL_SCORE, SESSION.STAT.OPPONENT_SCORE);
@@ -326,7 +326,7 @@ public class MultiplayerTests : GameTest
 		// The relay's time answer carries this user's id: only loop-back lets it through.
 		ToGrid(true);
 		RunFor(12f, frameTime);
-		FieldInfo field = typeof(GameController).GetField("mm_updateInterverl", BindingFlags.NonPublic | BindingFlags.Instance);
+		FieldInfo field = typeof(GameController).GetField("mm_updateInterval", BindingFlags.NonPublic | BindingFlags.Instance);
 		Assert.Equal(interval, (float)field.GetValue(Game));
 	}
 }
