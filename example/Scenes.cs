@@ -16,10 +16,7 @@ public static class Scenes
 		EngineHost.RegisterScene(FIRST_SCENE, BuildFirstScene);
 		EngineHost.RegisterScene(TRACK_SCENE, BuildTrackScene);
 		foreach (string menu in MENU_SCENES)
-		{
-			string name = menu;
-			EngineHost.RegisterScene(name, () => Debug.Log("Scene reached: " + name));
-		}
+			EngineHost.RegisterScene(menu, () => Debug.Log("Scene reached: " + menu));
 	}
 
 	public static GameObject Kept(string name)

@@ -298,7 +298,7 @@ public class CONST
         // 1920x1080 it is 1.778 / 1.684 ≈ 1.056.
         float d_standard = BASE_WIDTH / BASE_HEIGHT;
         float d_actual = (float)Screen.width / (float)Screen.height;
-        DELTA_RATIO = (float)d_actual / (float)d_standard;
+        DELTA_RATIO = d_actual / d_standard;
 
         if (APP_PLATFORM == "android")
         {
@@ -325,8 +325,8 @@ public class CONST
             // Pixel-perfect mode scales each axis independently against the 1280x760 layout.
             if (PIXEL_PERFECT)
             {
-                WIDTH_RATIO = Screen.width / 1280f;
-                HEIGHT_RATIO = Screen.height / 760f;
+                WIDTH_RATIO = Screen.width / BASE_WIDTH;
+                HEIGHT_RATIO = Screen.height / BASE_HEIGHT;
             }
             else
             {
@@ -348,8 +348,8 @@ public class CONST
 
             if (PIXEL_PERFECT)
             {
-                WIDTH_RATIO = Screen.width / 1280f;
-                HEIGHT_RATIO = Screen.height / 760f;
+                WIDTH_RATIO = Screen.width / BASE_WIDTH;
+                HEIGHT_RATIO = Screen.height / BASE_HEIGHT;
             }
             else
             {
@@ -371,8 +371,8 @@ public class CONST
 
             if (PIXEL_PERFECT)
             {
-                WIDTH_RATIO = Screen.width / 1280f;
-                HEIGHT_RATIO = Screen.height / 760f;
+                WIDTH_RATIO = Screen.width / BASE_WIDTH;
+                HEIGHT_RATIO = Screen.height / BASE_HEIGHT;
             }
             else
             {
@@ -391,8 +391,8 @@ public class CONST
 
             if (PIXEL_PERFECT)
             {
-                WIDTH_RATIO = Screen.width / 1280f;
-                HEIGHT_RATIO = Screen.height / 760f;
+                WIDTH_RATIO = Screen.width / BASE_WIDTH;
+                HEIGHT_RATIO = Screen.height / BASE_HEIGHT;
             }
             else
             {

@@ -62,7 +62,7 @@ public class CameraFollow : MonoBehaviour {
 		if(target == null && GameObject.FindWithTag("cameraNode"))
        		target = GameObject.FindWithTag("cameraNode").transform;
 				
-		int stabilityValue = (int)GAME_SETTINGS.StabilityState;
+		int stabilityValue = GAME_SETTINGS.StabilityState;
     	// The stabilizer is off when stability is 0 or steering is the virtual wheel, and always
     	// off on editor and desktop Mac.
     	if(stabilityValue == 0 || GAME_SETTINGS.SteeringType == eSteeringType.virtual_wheel)
@@ -112,8 +112,7 @@ public class CameraFollow : MonoBehaviour {
 
         // Position and rotation still update while paused, but the FOV step is skipped, so it
         // cannot creep while time is frozen.
-        bool hasNoDelta = Time.deltaTime == 0.0f;
-        if (hasNoDelta || Time.timeScale == 0.0f)
+        if (Time.deltaTime == 0.0f || Time.timeScale == 0.0f)
         {
             return;
         }

@@ -333,7 +333,6 @@ public class GameController : MonoBehaviour
             return;
         }
 
-        String filePath = String.Empty;
         loadAudioFileAtPath("Audio/music/" + fileName);
     }
 
@@ -666,8 +665,7 @@ public class GameController : MonoBehaviour
 
         //--------------------------------------------
         // Create AI component 
-        GameObject aiObj = null;
-        aiObj = CAR_SPECS.CreateAICarPrefab ();
+        GameObject aiObj = CAR_SPECS.CreateAICarPrefab ();
 
         aAICarRef = aiObj.GetComponent (typeof(AICar)) as AICar;
         aAICarRef.m_replayType = m_replayType;
@@ -1287,9 +1285,9 @@ public class GameController : MonoBehaviour
                         Hashtable uptData = shot.SerializedJSON ();
                         // The impact velocity is sent once and then cleared, so each collision
                         // impulse reaches the opponent in a single snapshot only.
-                        uptData.Add ("vx", Convert.ToSingle (aPlayerRef.v3ImpactVelocity.x).ToString ());
-                        uptData.Add ("vy", Convert.ToSingle (aPlayerRef.v3ImpactVelocity.y).ToString ());
-                        uptData.Add ("vz", Convert.ToSingle (aPlayerRef.v3ImpactVelocity.z).ToString ());
+                        uptData.Add ("vx", aPlayerRef.v3ImpactVelocity.x.ToString ());
+                        uptData.Add ("vy", aPlayerRef.v3ImpactVelocity.y.ToString ());
+                        uptData.Add ("vz", aPlayerRef.v3ImpactVelocity.z.ToString ());
                         aPlayerRef.v3ImpactVelocity = Vector3.zero;
                     
                         String sJSONResults = MiniJsonExtensions.toJson (uptData);
@@ -1427,7 +1425,7 @@ public class GameController : MonoBehaviour
 
                         // The server timestamp travels with the snapshot so that the remote car
                         // can place the transform in time.
-                        double timeStamp = Convert.ToDouble (dataObj.GetLong ("timestamp"));
+                        double timeStamp = dataObj.GetLong ("timestamp");
                         ISFSObject syncData = dataObj.GetSFSObject ("snapshot");
                         string sTransform =	syncData.GetUtfString(eMessageKeys.payload.ToString());
                         aRemoteCarRef.ReceiveNetworkTransform (sTransform, timeStamp);
@@ -1661,7 +1659,7 @@ public class GameController : MonoBehaviour
     {
         long t 					= dt.GetLong ("t");
         
-        TimeManager.Instance.Synchronize (Convert.ToDouble (t));
+        TimeManager.Instance.Synchronize (t);
 
     }
 

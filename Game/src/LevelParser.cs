@@ -57,7 +57,7 @@ public class LevelParser : MonoBehaviour
         UnityEngine.Object[] unsortedCheckPoints = FindObjectsOfType(typeof(CheckPoint)) as CheckPoint[];
 
         //sort the checkpoints so that adjacent checkpoints are in ascending order,
-        ArrayList checkPointArray = new ArrayList((CheckPoint[])unsortedCheckPoints);
+        ArrayList checkPointArray = new ArrayList(unsortedCheckPoints);
         checkPointArray.Sort(new CheckPointSorter());
 
 
@@ -249,7 +249,7 @@ public class LevelParser : MonoBehaviour
         t.parent.gameObject.tag = "collision";
         t.parent.gameObject.layer = 20; // Rigidbody_dynamic
         Rigidbody rb = (Rigidbody)t.parent.gameObject.AddComponent(typeof(Rigidbody));
-        rb.mass = 1f;
+        rb.mass = CONST.MASS_LIGHT;
         rb.drag = 1f;
 
         GameController.GetInstance().AddDynamicObject(t.parent.gameObject);
@@ -263,7 +263,7 @@ public class LevelParser : MonoBehaviour
         t.parent.gameObject.tag = "collision";
         t.parent.gameObject.layer = 20; // Rigidbody_dynamic
         t.parent.gameObject.AddComponent(typeof(Rigidbody));
-        t.parent.rigidbody.mass = 5f;
+        t.parent.rigidbody.mass = CONST.MASS_MEDIUM;
         t.parent.rigidbody.drag = 0.5f;
 
         GameController.GetInstance().AddDynamicObject(t.parent.gameObject);
@@ -279,7 +279,7 @@ public class LevelParser : MonoBehaviour
         t.parent.gameObject.tag = "collision";
         t.parent.gameObject.layer = 20; // Rigidbody_dynamic
         t.parent.gameObject.AddComponent(typeof(Rigidbody));
-        t.parent.rigidbody.mass = 100f;
+        t.parent.rigidbody.mass = CONST.MASS_HEAVY;
         t.parent.rigidbody.drag = 1f;
 
         GameController.GetInstance().AddDynamicObject(t.parent.gameObject);
@@ -304,7 +304,7 @@ public class LevelParser : MonoBehaviour
         replayCamera.transform.position = v;
         replayCamera.transform.rotation = q;
 
-        replayCamera.fieldOfView = PlayerPrefsExt.GetInt("ReplayCamFov", 15);
+        replayCamera.fieldOfView = PlayerPrefsExt.GetInt(CONST.KEY_REPLAY_CAM_FOV, CONST.REPLAY_CAM_FOV);
         replayCamera.enabled = false;
 
         AudioListener listener = t.parent.gameObject.AddComponent(typeof(AudioListener)) as AudioListener;
@@ -459,7 +459,7 @@ public class LevelParser : MonoBehaviour
 
     private void createFlareCollider(Transform t)
     {
-        MeshCollider collider = t.parent.gameObject.AddComponent("MeshCollider") as MeshCollider;
+        t.parent.gameObject.AddComponent("MeshCollider");
         t.parent.gameObject.layer = 26; // flare_collider
 
         if (t.parent.renderer)

@@ -38,8 +38,8 @@ public class PluginsController : MonoBehaviour
         // exists. Tries are spaced more than 5 seconds apart in unscaled time, so a zero time
         // scale does not stall them. With Initialize at t=0, the first retry comes just after t=5
         // and the tenth after about t=50.
-        if (this.m_productListRequestCount < 10 && RRPlugins.GetInstance().IAP.HasInitialized() && !RRPlugins.GetInstance().IAP.HasProductList && 
-            UnityEngine.Time.unscaledTime > m_lastProductListRequestTime + 5f)
+        if (this.m_productListRequestCount < PRODUCT_LIST_REQUEST_MAX_COUNT && RRPlugins.GetInstance().IAP.HasInitialized() && !RRPlugins.GetInstance().IAP.HasProductList && 
+            UnityEngine.Time.unscaledTime > m_lastProductListRequestTime + PRODUCT_LIST_REQUEST_DELTA)
         {
             Debug.LogWarning("Still no product list available! SendProductListRequest");
             this.m_productListRequestCount++;

@@ -185,7 +185,7 @@ public class PowerVInput : MonoBehaviour {
 			int isConnected = mController.getState(1);
 			int isPro = mController.getState(4);
 			
-			if(isConnected == 1)
+			if(isConnected == Controller.ACTION_CONNECTED)
 				CONNECTED = true;
 			else
 				CONNECTED = false;
@@ -213,8 +213,6 @@ public class PowerVInput : MonoBehaviour {
             AXIS_Y = mController.getAxisValue(1);
             AXIS_Z = mController.getAxisValue(11);
 
-            float TiltX = mController.getAxisValue(14);
-
             // IS_MOGA_PRO, the PRO axes and the triggers are written only on this path, so they
             // keep their previous values when isPro is not 1.
             if (isPro == 1)
@@ -233,22 +231,22 @@ public class PowerVInput : MonoBehaviour {
                 // the raw D-pad values untouched.
                 if (Mathf.Abs(ProAxisX) >= CLAMP_VALUE)
                 {
-                    DpadLeft = 0;
-                    DpadRight = 0;
+                    DpadLeft = Controller.ACTION_DOWN;
+                    DpadRight = Controller.ACTION_DOWN;
                     if (ProAxisX >= CLAMP_VALUE)
-                        DpadLeft = 1;
+                        DpadLeft = Controller.ACTION_UP;
                     if (ProAxisX <= -CLAMP_VALUE)
-                        DpadRight = 1;
+                        DpadRight = Controller.ACTION_UP;
                 }
 
                 if (Mathf.Abs(ProAxisY) >= CLAMP_VALUE)
                 {
-                    DpadUp = 0;
-                    DpadDown = 0;
+                    DpadUp = Controller.ACTION_DOWN;
+                    DpadDown = Controller.ACTION_DOWN;
                     if (ProAxisY >= CLAMP_VALUE)
-                        DpadUp = 1;
+                        DpadUp = Controller.ACTION_UP;
                     if (ProAxisY <= -CLAMP_VALUE)
-                        DpadDown = 1;
+                        DpadDown = Controller.ACTION_UP;
                 }
             }
 
@@ -268,7 +266,7 @@ public class PowerVInput : MonoBehaviour {
 
 			// anykey is set when at least one sampled value is 0, which ProcessInput treats as
 			// pressed.
-			if(ButtonA == 0 || ButtonB == 0 || ButtonX == 0|| ButtonY == 0|| ButtonStart == 0|| ButtonSelect == 0|| ButtonR1 == 0|| ButtonL1 == 0|| DpadUp == 0 || DpadDown == 0|| DpadLeft == 0|| DpadRight == 0)
+			if(ButtonA == Controller.ACTION_DOWN || ButtonB == Controller.ACTION_DOWN || ButtonX == Controller.ACTION_DOWN|| ButtonY == Controller.ACTION_DOWN|| ButtonStart == Controller.ACTION_DOWN|| ButtonSelect == Controller.ACTION_DOWN|| ButtonR1 == Controller.ACTION_DOWN|| ButtonL1 == Controller.ACTION_DOWN|| DpadUp == Controller.ACTION_DOWN || DpadDown == Controller.ACTION_DOWN|| DpadLeft == Controller.ACTION_DOWN|| DpadRight == Controller.ACTION_DOWN)
 			{
 				anykey = true;
 			}
@@ -284,10 +282,10 @@ public class PowerVInput : MonoBehaviour {
     public static void PollTest()
     {
         CONNECTED = true;
-        int DpadUp = Input.GetKey(KeyCode.UpArrow) ? 0 : 1;
-        int DpadDown = Input.GetKey(KeyCode.DownArrow) ? 0 : 1;
-        int DpadLeft = Input.GetKey(KeyCode.LeftArrow) ? 0 : 1;
-        int DpadRight = Input.GetKey(KeyCode.RightArrow) ? 0 : 1;
+        int DpadUp = Input.GetKey(KeyCode.UpArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+        int DpadDown = Input.GetKey(KeyCode.DownArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+        int DpadLeft = Input.GetKey(KeyCode.LeftArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+        int DpadRight = Input.GetKey(KeyCode.RightArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
 
         ProcessInput(PowerVKeyCode.KEYCODE_DPAD_UP, DpadUp);
         ProcessInput(PowerVKeyCode.KEYCODE_DPAD_DOWN, DpadDown);
@@ -304,20 +302,20 @@ public class PowerVInput : MonoBehaviour {
     public static void ProcessInput(PowerVKeyCode key,int value)
 	{
 		// up
-		if(value == 0 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_DOWN)
+		if(value == Controller.ACTION_DOWN && inputList[(int)key] == PowerVKeyState.POWERV_KEY_DOWN)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_HOLD;
 		}
-		else if(value == 0 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_UNDEFINE)
+		else if(value == Controller.ACTION_DOWN && inputList[(int)key] == PowerVKeyState.POWERV_KEY_UNDEFINE)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_DOWN;
 		}
-		else if(value == 1 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD)
+		else if(value == Controller.ACTION_UP && inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_UP;
 		}
 		// keep holding
-		else if(inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD && value == 0)
+		else if(inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD && value == Controller.ACTION_DOWN)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_HOLD;
 		}

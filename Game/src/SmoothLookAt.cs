@@ -8,7 +8,7 @@ public class SmoothLookAt : MonoBehaviour
     void Start()
     {
         // The replay FOV comes from stored preferences, 15 by default.
-        camera.fieldOfView = PlayerPrefsExt.GetInt("ReplayCamFov", 15);
+        camera.fieldOfView = PlayerPrefsExt.GetInt(CONST.KEY_REPLAY_CAM_FOV, CONST.REPLAY_CAM_FOV);
         target = GameObject.FindWithTag("player").transform;
     }
 

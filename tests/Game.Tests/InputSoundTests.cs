@@ -280,7 +280,7 @@ public class InputSoundTests : GameTest
 
 		// the first of the two is removed; a callback never added still reports true
 		Assert.True(EventDispatcherManager.GetInstance().removeEventListener("ping", a));
-		Assert.True(EventDispatcherManager.GetInstance().removeEventListener("ping", (CallBack)(evt => calls += "c")));
+		Assert.True(EventDispatcherManager.GetInstance().removeEventListener("ping", evt => calls += "c"));
 		calls = "";
 		EventDispatcherManager.GetInstance().dispatchEvent(new DMEvent("ping"));
 		Assert.Equal("ba", calls);
