@@ -1,4 +1,4 @@
-// Stand-in for the MOGA game-pad device and its Android controller library (not rebuilt): the device's state is
+// Stand-in for the MOGA game-pad device and its Android controller library: the device's state is
 // set by the host or a test through public statics, so the game's pad code runs on this machine.
 using System.Collections.Generic;
 using UnityEngine;

@@ -18,7 +18,7 @@ namespace Prime31
 		public static string AlertButton;
 		public static bool AlertShowing;
 
-		/// <summary>Records the request; no prompt is drawn. The third argument is not rebuilt.</summary>
+		/// <summary>Records the request; no prompt is drawn and the third argument is ignored.</summary>
 		public static void askForReviewNow(string title, string message, bool option)
 		{
 			ReviewPromptCount++;

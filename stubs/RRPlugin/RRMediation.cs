@@ -1,4 +1,4 @@
-// Stand-in for the maker's RRMediation ad layer (banner and interstitial mediation), a plain stand-in so the game's
+// Stand-in for the maker's RRMediation ad layer (banner and interstitial mediation), so that the game's
 // ad calls run on this machine. No ad is fetched or shown; the banner is a flag. Starting mediation logs it.
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +53,7 @@ namespace RRMediation
 			return MediationStarted && Mediators.Count > 0 && !IsFullVersion;
 		}
 
-		/// <summary>Shows the banner when ads are implemented. The two placement flags are not rebuilt.</summary>
+		/// <summary>Shows the banner when ads are implemented; the two placement flags are ignored.</summary>
 		public void ShowBannerAd(bool flagA, bool flagB)
 		{
 			if (IsImplemented())

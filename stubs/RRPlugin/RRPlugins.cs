@@ -1,4 +1,4 @@
-// Stand-in for the maker's RRPlugin layer (billing, sign-in, social), a plain stand-in so the game's plug-in calls
+// Stand-in for the maker's RRPlugin layer (billing, sign-in, social), so that the game's plug-in calls
 // run on this machine. The billing stand-in answers unpaid; nothing here reaches a store or a network. Starting
 // a part logs it.
 using System;
@@ -125,7 +125,7 @@ namespace RRPlugin
 		}
 	}
 
-	/// <summary>Sign-in to the platform's game network. Not rebuilt: Login is recorded and nothing is raised.</summary>
+	/// <summary>Sign-in to the platform's game network: Login is recorded and nothing is raised.</summary>
 	public class RRGameNetwork
 	{
 		public static event Action OnLoggedInEvent;
@@ -140,7 +140,7 @@ namespace RRPlugin
 		}
 	}
 
-	/// <summary>Twitter sharing. Not rebuilt: Init is recorded.</summary>
+	/// <summary>Twitter sharing: Init is recorded.</summary>
 	public class RRTwitter
 	{
 		public bool Initialized;
@@ -152,7 +152,7 @@ namespace RRPlugin
 		}
 	}
 
-	/// <summary>Facebook. Not rebuilt: Initialize is recorded.</summary>
+	/// <summary>Facebook: Initialize is recorded.</summary>
 	public class RRFacebook
 	{
 		public bool Initialized;

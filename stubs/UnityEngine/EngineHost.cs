@@ -22,8 +22,6 @@ namespace UnityEngine
 		public static bool Echo = true;
 		/// <summary>Where Resources.Load looks.</summary>
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-		/// <summary>Set by Application.Quit.</summary>
-		public static bool QuitRequested;
 
 		/// <summary>
 		/// An empty engine: no objects (dropped without callbacks), no scenes, time 0, default
@@ -51,7 +49,6 @@ namespace UnityEngine
 			Log.Clear();
 			Gizmos.Rays.Clear();
 			Gizmos.color = Color.white;
-			QuitRequested = false;
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
