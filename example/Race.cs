@@ -85,7 +85,7 @@ public static class Race
 			+ " (cup " + SESSION.RECORD.CUP + "), best combo " + SESSION.STAT.BEST_COMBO
 			+ ", longest drift " + SESSION.STAT.LONGEST_DRIFT.ToString("0.0") + ", total drift " + SESSION.STAT.TOTAL_DRIFT_LEN.ToString("0.0")
 			+ ", top speed " + SESSION.STAT.TOP_SPEED.ToString("0.0") + ", off track " + SESSION.STAT.OFF_TRACK
-			+ ", damage " + SESSION.STAT.VEHCLE_DMG + "%, opponent score " + SESSION.STAT.OPPONENT_SCORE
+			+ ", damage " + SESSION.STAT.VEHICLE_DMG + "%, opponent score " + SESSION.STAT.OPPONENT_SCORE
 			+ ", time left " + SESSION.STAT.TIME_LEFT + ", race time " + SESSION.STAT.RACE_TIME
 			+ ", play time " + SESSION.STAT.PLAY_TIME + ", player won " + SESSION.STAT.PLAYER_WON);
 	}

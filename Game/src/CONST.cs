@@ -52,7 +52,7 @@ public class CONST
     public static string APP_STORE_URL = "http://phobos.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=537695621&mt=8";
     public static string MAC_STORE_URL = "https://itunes.apple.com/us/app/drift-mania-championship-2/id572777786?ls=1&mt=12";
     public static string GOOGLE_PLAY_URL = "https://market.android.com/details?id=com.ratrodstudio.driftmania2";
-    public static string AMAZONE_URL    = "https://www.amazon.com/gp/mas/dl/android?p=com.ratrodstudio.driftmania2";
+    public static string AMAZON_URL    = "https://www.amazon.com/gp/mas/dl/android?p=com.ratrodstudio.driftmania2";
     public enum AndroidTarget {
         GooglePlay,
         Amazon,
@@ -485,7 +485,7 @@ public class CONST
 
 
     //Scene Names
-    public static string SHOP_FEATUERS = "shop_features";
+    public static string SHOP_FEATURES = "shop_features";
     public static string DMC_SHOP = "dmc_shop";
     public static string DUMMY_SCENE = "dummy_loader";
     public static string MAIN_MENU = "main_menu";
@@ -528,7 +528,7 @@ public class CONST
 
     //PLAYER_DATA KEYS
     public static string KEY_APP_INSTALL = "AppInstallCount";
-    public static string KEY_CAREER_TOATL = "CareerTotal";
+    public static string KEY_CAREER_TOTAL = "CareerTotal";
     public static string KEY_DRIFT_TYPE = "DriftType";
     public static string KEY_TRACK_NAME = "TrackName";
     public static string KEY_LOADED_TRACK = "LoadedTrack";
@@ -571,8 +571,8 @@ public class CONST
     public static string KEY_SHOW_TUTORIAL = "ShowTutorial";
     public static string KEY_SHOW_CONGRATS = "ShowCongtas";
 
-    //bundel key application_settings
-    public static string KEY_BUNDEL_ID = "Current_Bundel";
+    //bundle key application_settings
+    public static string KEY_BUNDLE_ID = "Current_Bundel";
     public static string KEY_APP_VERSION = "App_Version";
 
     //dream key

@@ -9,7 +9,7 @@ public class CameraFollow : MonoBehaviour {
     public float distance = 10f;
 	public float xFactor;
     public float smooth = 20f;
-    private bool isStablizerOn = true;
+    private bool isStabilizerOn = true;
     public float maxFOVOffset = 20f;
 		
 	private Vector3 lastGoalPos = Vector3.zero;
@@ -19,7 +19,7 @@ public class CameraFollow : MonoBehaviour {
 	private carController playerRef;
 		
 	private bool isReplay;
-	private bool oldStabization;
+	private bool oldStabilization;
 	
 	private float wantedAngle = 0.0f;
 	private float speedFactor;
@@ -66,12 +66,12 @@ public class CameraFollow : MonoBehaviour {
     	// The stabilizer is off when stability is 0 or steering is the virtual wheel, and always
     	// off on editor and desktop Mac.
     	if(stabilityValue == 0 || GAME_SETTINGS.SteeringType == eSteeringType.virtual_wheel)
-       		isStablizerOn = false;
+       		isStabilizerOn = false;
 		else
-			isStablizerOn = true;
+			isStabilizerOn = true;
 					
 		if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer)
-			isStablizerOn = false;
+			isStabilizerOn = false;
 					
 		// The camera is placed right at its goal so the first smoothed frame has no jump from the
 		// scene's start position.
@@ -80,7 +80,7 @@ public class CameraFollow : MonoBehaviour {
 		UpdateRotation();
 		isReplay = false;
 		
-		print("isStablizerOn " + isStablizerOn + " oldStabization " + oldStabization + " - " + GAME_SETTINGS.SteeringType);
+		print("isStabilizerOn " + isStabilizerOn + " oldStabilization " + oldStabilization + " - " + GAME_SETTINGS.SteeringType);
 
 	}
 
@@ -94,7 +94,7 @@ public class CameraFollow : MonoBehaviour {
 		xFactor = CONST.CAMERA_X_FACTOR;
 		maxFOVOffset = CONST.CAMERA_MAX_FOV_OFFSET;	        
 		initFOV = CONST.CAMERA_INIT_FOV;
-		isStablizerOn = false;
+		isStabilizerOn = false;
 
 		lastGoalPos = GetGoalPosition();
 		transform.position = lastGoalPos;
@@ -138,25 +138,25 @@ public class CameraFollow : MonoBehaviour {
 		{     
 	
 	        wantedAngle = 0.0f;
-	        // An active controller turns tilt off for as long as it is used; oldStabization
+	        // An active controller turns tilt off for as long as it is used; oldStabilization
 	        // remembers to turn it back on afterwards.
 	        if(RRInput.AnyActiveController())
 	        {    
-	            if(isStablizerOn)
-	                oldStabization = true;
+	            if(isStabilizerOn)
+	                oldStabilization = true;
 	            
-	            isStablizerOn = false;
+	            isStabilizerOn = false;
 	            
 	            wantedAngle = 0.0f;
 	            prevSteer = 0.0f;
 	        }
-	        else if(oldStabization)
+	        else if(oldStabilization)
 	        {
-	            isStablizerOn = true;
-	            oldStabization = false;
+	            isStabilizerOn = true;
+	            oldStabilization = false;
 	        }
 	
-	        if (isStablizerOn)
+	        if (isStabilizerOn)
 	        {
 	            // Steering is negated so the camera rolls against the turn, and it is eased over
 	            // time before it is scaled by the maximum tilt.

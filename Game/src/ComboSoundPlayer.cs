@@ -29,7 +29,7 @@ public class ComboSoundPlayer : MonoBehaviour
     float percentage = Random.Range(0f, 100f);
     // A uniform roll in [0, 100) below probability*100 plays; with a probability of 0.25 about one
     // combo in four gets a cheer.
-    if(percentage >= CONST.COMBO_SOUND_PLAY_PROBABILITY*100 || GAME_SETTINGS.CrowSound == eSound.no_sound)
+    if(percentage >= CONST.COMBO_SOUND_PLAY_PROBABILITY*100 || GAME_SETTINGS.CrowdSound == eSound.no_sound)
       return;
     
     // Random set of the clip

@@ -70,7 +70,7 @@ public class GAME_SETTINGS
 		set { PlayerPrefsExt.SetString(KEY_APP_TYPE, value.ToString()); }
 	}
 
-	public static eSound CrowSound
+	public static eSound CrowdSound
 	{
 		get { return (eSound)PlayerPrefsExt.GetInt(CONST.KEY_CROWD_SOUND_STATE, (int)eSound.sound_on); }
 		set { PlayerPrefsExt.SetInt(CONST.KEY_CROWD_SOUND_STATE, (int)value); }

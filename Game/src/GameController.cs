@@ -806,7 +806,7 @@ public class GameController : MonoBehaviour
         SESSION.END_TIME = Time.time;
 
         //read vehicle damage from carcontroller
-        SESSION.STAT.VEHCLE_DMG =  (int)(Mathf.Clamp01(aPlayerRef.Damage)*100.0f) ;
+        SESSION.STAT.VEHICLE_DMG =  (int)(Mathf.Clamp01(aPlayerRef.Damage)*100.0f) ;
         SESSION.STAT.BEST_COMBO = hudController.ComboController.BestCombo;
         SESSION.STAT.TOP_SPEED  = aPlayerRef.topSpeed;
         SESSION.STAT.LONGEST_DRIFT = hudController.ComboController.LongestDrift;
@@ -1183,10 +1183,10 @@ public class GameController : MonoBehaviour
 
 
             try {
-                Hashtable scorInfo = MiniJsonExtensions.hashtableFromJson( payLoadData );
-                if(scorInfo!=null){
-                    string  sScore = (string) scorInfo["final_score"];
-                    string  sTimeLeft = (string) scorInfo["time_left"];
+                Hashtable scoreInfo = MiniJsonExtensions.hashtableFromJson( payLoadData );
+                if(scoreInfo!=null){
+                    string  sScore = (string) scoreInfo["final_score"];
+                    string  sTimeLeft = (string) scoreInfo["time_left"];
                     // TryParse leaves zero in the target when the text is missing or malformed, so
                     // a bad payload counts as an opponent score of 0 and 0 seconds left.
                     long.TryParse( sScore , out SESSION.STAT.OPPONENT_SCORE);
@@ -1195,7 +1195,7 @@ public class GameController : MonoBehaviour
                         ConnectionManager.INSTANCE.Log(payLoadData);
                     }
                 }else{
-                    Debug.Log("scorInfo is null!");
+                    Debug.Log("scoreInfo is null!");
                 }
 
 

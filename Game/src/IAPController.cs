@@ -9,7 +9,7 @@ public class IAPController : MonoBehaviour
     // Fired when restoration is done
     public static event System.Action restorationDoneEvent;
     // Fired when restoration fails
-    public static event System.Action restorationFaildEvent;
+    public static event System.Action restorationFailedEvent;
     // Fired when purchase done
     public static event System.Action<string> purchaseItemDoneEvent;
 
@@ -131,9 +131,9 @@ public class IAPController : MonoBehaviour
     // Notification for query inventory failed
     private void queryInventoryFailedEvent()
     {
-        if (restorationFaildEvent != null)
+        if (restorationFailedEvent != null)
         {
-            restorationFaildEvent();
+            restorationFailedEvent();
         }
     }
 

@@ -11,7 +11,7 @@ public class SESSION
 	public class STAT
 	{
 		public static long OPPONENT_SCORE;
-		public static int VEHCLE_DMG;
+		public static int VEHICLE_DMG;
 		public static long BEST_COMBO;
 		public static float TOP_SPEED;
 		public static float LONGEST_DRIFT;

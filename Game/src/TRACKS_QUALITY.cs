@@ -651,17 +651,17 @@ public class TRACKS_QUALITY
 					// Pair number i/2 maps to slot 11+i/2, so the third pair (i=4) uses slot 13. A
 					// fifth pair would need slot 15, which holds the sky copy, so each track list
 					// can hold at most four pairs.
-					int iMatIdex=11+i/2;
+					int iMatIndex=11+i/2;
 
 					//Create copy of property so we don't modify original material
-					if(!arMaterials[iMatIdex])
+					if(!arMaterials[iMatIndex])
 					{
 						// The copy stays cached in its slot for the rest of this ApplyTrackQuality
 						// call. Every renderer using the same source material therefore shares one
 						// copy, and its textures are loaded only once.
-						arMaterials[iMatIdex]=new Material(r.sharedMaterial);
+						arMaterials[iMatIndex]=new Material(r.sharedMaterial);
 
-						if(arMaterials[iMatIdex].HasProperty("_MainTex"))
+						if(arMaterials[iMatIndex].HasProperty("_MainTex"))
 						{
 							// For trackID 3 and the pair (lamplights, track03_lamplights), the
 							// path is Textures/Tracks/ plus the quality folder plus
@@ -677,7 +677,7 @@ public class TRACKS_QUALITY
 							if(tSpecificTexture)
 							{
 								//Apply texture to the copy so we don't modify original material
-								arMaterials[iMatIdex].SetTexture("_MainTex", tSpecificTexture);
+								arMaterials[iMatIndex].SetTexture("_MainTex", tSpecificTexture);
 							}
 							else
 							{
@@ -690,7 +690,7 @@ public class TRACKS_QUALITY
 
 						// Any track-specific material with _LightMap gets the track's single
 						// lightmap, not one named after the material.
-						if(arMaterials[iMatIdex].HasProperty("_LightMap"))
+						if(arMaterials[iMatIndex].HasProperty("_LightMap"))
 						{
 							string strTexturePath="Textures/Tracks/"+GetTrackLightmapQualityFolder(trackID-1)+"/"+GetLightMapName(trackID);
 
@@ -699,7 +699,7 @@ public class TRACKS_QUALITY
 							if(tSpecificTexture)
 							{
 								//Apply texture to the copy so we don't modify original material
-								arMaterials[iMatIdex].SetTexture("_LightMap", tSpecificTexture);
+								arMaterials[iMatIndex].SetTexture("_LightMap", tSpecificTexture);
 							}
 							else
 							{
@@ -707,7 +707,7 @@ public class TRACKS_QUALITY
 							}
 						}
 
-						if(arMaterials[iMatIdex].HasProperty("_Cube"))
+						if(arMaterials[iMatIndex].HasProperty("_Cube"))
 						{
 							// _Cube receives the specular map, for example track03_specular for
 							// trackID 3.
@@ -718,7 +718,7 @@ public class TRACKS_QUALITY
 							if(tSpecificTexture)
 							{
 								//Apply texture to the copy so we don't modify original material
-								arMaterials[iMatIdex].SetTexture("_Cube", tSpecificTexture);
+								arMaterials[iMatIndex].SetTexture("_Cube", tSpecificTexture);
 							}
 							else
 							{
@@ -730,7 +730,7 @@ public class TRACKS_QUALITY
 					// This runs for every renderer whose material matches, including those after
 					// the first, so all of them end up on the shared copy. It runs even when a
 					// texture failed to load.
-					r.sharedMaterial=arMaterials[iMatIdex];
+					r.sharedMaterial=arMaterials[iMatIndex];
 
 					bFound=true;
 				}
@@ -862,15 +862,15 @@ public class TRACKS_QUALITY
 						{
 							// Shader.Find returns null for an unknown shader name, in which case
 							// the material keeps its shader.
-							Shader pGoundShader=Shader.Find(QUALITY_SPECS.GetGround02Shader());
+							Shader pGroundShader=Shader.Find(QUALITY_SPECS.GetGround02Shader());
 
 							// The shader is swapped and the colour set only when the shader
 							// actually differs. A material already on that shader keeps its own
 							// _Color.
-							if(pGoundShader&&
-								!arMaterials[i].shader.Equals(pGoundShader))
+							if(pGroundShader&&
+								!arMaterials[i].shader.Equals(pGroundShader))
 							{
-								arMaterials[i].shader=pGoundShader;
+								arMaterials[i].shader=pGroundShader;
 
 								// Magenta means no road colour override; any other colour returned
 								// here replaces _Color.

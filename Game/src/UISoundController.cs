@@ -14,7 +14,7 @@ public class UISoundController : MonoBehaviour {
 	private AudioClip _sliderChange;
 	private AudioClip _installUpgrade;
 	private AudioClip _lockedUpgrade;
-	private AudioClip _popupApear;
+	private AudioClip _popupAppear;
 	private AudioClip _acceptSound;
 	private AudioClip _cashGain;
 	private AudioClip _toggleFx;
@@ -257,11 +257,11 @@ public class UISoundController : MonoBehaviour {
 		}
 		else if(id == UISound.POPUP_APPEAR)
 		{
-			if(_popupApear == null)
+			if(_popupAppear == null)
 			{
-				_popupApear = Resources.Load("Audio/UI/ui_popup_appear", typeof(AudioClip)) as AudioClip;
+				_popupAppear = Resources.Load("Audio/UI/ui_popup_appear", typeof(AudioClip)) as AudioClip;
 			}
-	        base.audio.clip = _popupApear;
+	        base.audio.clip = _popupAppear;
 		}
 		else if(id == UISound.ACCEPT_SOUND)
 		{

@@ -207,7 +207,7 @@ public class InputSoundTests : GameTest
 		ComboSoundPlayer player = new GameObject("HUD").AddComponent<ComboSoundPlayer>();
 		Step();
 		CONST.COMBO_SOUND_PLAY_PROBABILITY = probability;
-		GAME_SETTINGS.CrowSound = crowd;
+		GAME_SETTINGS.CrowdSound = crowd;
 		GAME_SETTINGS.SoundFxVolume = 0.5f;
 		AudioSource source = player.audio;
 		HashSet<string> clips = new HashSet<string>();

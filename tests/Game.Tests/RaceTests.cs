@@ -255,7 +255,7 @@ public class RaceTests : GameTest
 		Player.SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find("barrier_01") });
 		FinishLap();
 		Assert.Equal(GameState.GameFinished, GameController.GetInstance().GameCurrentState);
-		Assert.Equal(10, SESSION.STAT.VEHCLE_DMG);
+		Assert.Equal(10, SESSION.STAT.VEHICLE_DMG);
 
 		float time = Hud.Timer.getTime();
 		float fade = Player.carSounds.Fade;

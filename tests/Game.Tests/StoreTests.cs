@@ -171,7 +171,7 @@ public class StoreTests : GameTest
 		StartToMainMenu();
 		string heard = "";
 		IAPController.restorationDoneEvent += () => heard += "done";
-		IAPController.restorationFaildEvent += () => heard += "failed";
+		IAPController.restorationFailedEvent += () => heard += "failed";
 
 		if (restored)
 			RRIAP.TestRaiseRestored();
